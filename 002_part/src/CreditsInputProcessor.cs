@@ -1,0 +1,8 @@
+using UnityEngine;
+public class CreditsInputProcessor : MonoBehaviour
+{
+	void ExecuteButtonAction()
+	{
+		GameManager.SetOverlayGameScreen(GameScreenEnum.Credits);
+	}	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component; other code may look it up by type.
+/// </summary>
+public class InputBlocker : MonoBehaviour {
+}

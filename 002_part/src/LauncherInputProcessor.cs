@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections;
+
+public class LauncherInputProcessor : MonoBehaviour 
+{
+	public void OnReceivedInput(FirebrandTouch touch) {
+		
+		// Input counts only in Classic mode and only while this component is enabled.
+		if(enabled && Puzzle.PuzzleMode == GamePuzzleModeEnum.Classic) {
+			if(touch.phase == FirebrandTouchPhase.Began && Puzzle.PuzzleInputEnabled && Puzzle.TileLauncher.ManuallyLaunch) {
+				Puzzle.TileLauncher.HandleTileLaunch();
+				((PackedSprite)gameObject.GetComponent<PackedSprite>()).PlayAnim("Down");
+			}
+			
+			// Every move or stationary frame restarts the 0.05 second delay, so OnTouchUp runs
+			// only once those updates stop.
+			if(touch.phase == FirebrandTouchPhase.Moved || touch.phase == FirebrandTouchPhase.Stationary) {
+				StopCoroutine("OnTouchUp");
+				StartCoroutine("OnTouchUp");	
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Stops whatever animation is playing unless it is Idle.
+	/// </summary>
+	public IEnumerator OnTouchUp() {
+		yield return new WaitForSeconds(.05f);
+		
+		if(((PackedSprite)gameObject.GetComponent<PackedSprite>()).GetCurAnim().name != "Idle") {
+			((PackedSprite)gameObject.GetComponent<PackedSprite>()).StopAnim();	
+		}
+	}
+	
+	public void OnTimerFilled() {
+		((PackedSprite)GetComponent<PackedSprite>()).PlayAnim(1);
+	}
+}

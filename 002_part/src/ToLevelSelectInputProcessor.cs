@@ -1,0 +1,38 @@
+using UnityEngine;
+public class ToLevelSelectInputProcessor : MonoBehaviour
+{
+	public void Start()
+	{
+		if (GameManager.CurrentGameScreen ==
+			Globals.GetProperLevelSelectScreen())
+		{
+			gameObject.GetComponent<PackedSprite>().PlayAnim("Play");
+		}
+	}
+	
+	public void OnReceivedInput(FirebrandTouch touch)
+	{
+		if (touch.phase == FirebrandTouchPhase.Ended)
+		{
+			if (GameManager.CurrentGameScreen ==
+				Globals.GetProperLevelSelectScreen())
+			{
+				// From level select this starts the selected level directly, without touching
+				// stickers.
+				GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false,
+					GameObject.Find("LevelSelectBackground")
+					.GetComponent<LevelSelectInformation>()
+					.level, false);
+			}
+			else
+			{
+				// Not actually adding the stickers unless player indicates that they want them
+				// This operation will also mark sticker manager as completely done with this puzzle
+				if (GameManager.StickerManager.AddStickersToCollection())
+				{
+					GameManager.SetPrimaryGameScreen(Globals.GetProperLevelSelectScreen());	
+				}
+			}
+		}
+	}
+}
