@@ -145,7 +145,7 @@ public class AudioLibrary {
         UnloadAudioClips();
         LoadAudioClips(audioFamily);
         if (forceGarbageCollection) {
-            GarbageCollector.ExecuteGC();
+            GarbageCollector.ExecuteGC( null );
         }
     }
 

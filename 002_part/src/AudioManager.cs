@@ -115,6 +115,14 @@ public static class AudioManager
 	}
 	
 	/// <summary>
+	/// Play the background music audio clip with the given pan and pitch, and the other settings at their defaults.
+	/// </summary>
+	public static void PlayMusic( AudioClipEnum audioEnum, ulong delayTime, bool overrideExistingPlayback, float pan, float pitch )
+	{
+		PlayMusic( audioEnum, delayTime, overrideExistingPlayback, pan, pitch, defaultMusicPriority, default_time, default_volume );
+	}
+	
+	/// <summary>
 	/// Play the background music audio clip with optional parameters that allow for immediate playback setting updates.
 	/// </summary>
 	public static void PlayMusic( AudioClipEnum audioEnum, ulong delayTime, bool overrideExistingPlayback, float pan, float pitch, int priority, float time, float volume )
@@ -220,6 +228,15 @@ public static class AudioManager
 	{
 		sfxPauseStates[ (int) audioEnum ] = false;
         PlayAudioSource( audioSourcesSFX[ (int) audioEnum ], delayTime, overrideExistingPlayback );
+	}
+	
+	/// <summary>
+	/// Play a specified SFX, looping or not.
+	/// </summary>
+	public static void PlaySFX( AudioClipEnum audioEnum, ulong delayTime, bool overrideExistingPlayback, bool isLooping )
+	{
+		audioSourcesSFX[ (int) audioEnum ].loop = isLooping;
+		PlaySFX( audioEnum, delayTime, overrideExistingPlayback );
 	}
 	
 	/// <summary>

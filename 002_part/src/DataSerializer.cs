@@ -101,7 +101,7 @@ public static class DataSerializer
             case RuntimePlatform.WindowsEditor:
             case RuntimePlatform.WindowsPlayer:
 
-				if ( Globals.CurrentOperatingSystem == Globals.OperatingSystem.WindowsXP )
+				if ( Globals.CurrentOperatingSystem == OperatingSystemEnum.WindowsXP )
                 {
 					path = Application.persistentDataPath.Replace("/Local Settings/", "/");
 				}

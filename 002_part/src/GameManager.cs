@@ -53,9 +53,9 @@ using UnityEngine;
         // Each parent must exist in the scene when the class is first touched, or the loops over
         // this array fail on a null entry.
         gameStageParentObjects = new GameObject[3];
-        gameStageParentObjects[(int)GameStageParentObjectEnum.Gui] = GameObject.Find("GuiParent");
-        gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlay] = GameObject.Find("GuiOverlayParent");
-        gameStageParentObjects[(int)GameStageParentObjectEnum.Puzzle] = GameObject.Find("PuzzleParent");
+        gameStageParentObjects[(int)GameStageParentObjectEnum.GuiParentObject] = GameObject.Find("GuiParent");
+        gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlayParentObject] = GameObject.Find("GuiOverlayParent");
+        gameStageParentObjects[(int)GameStageParentObjectEnum.PuzzleParentObject] = GameObject.Find("PuzzleParent");
         loadScreenParentObject = GameObject.Find("LoadScreenParent");
 
         // Kludge for setting the 3d font size. During preview, the setting in TextFonts.cs is being ignored.
@@ -145,7 +145,7 @@ using UnityEngine;
         // The prefab and parent are resolved now and passed through, so the delayed call uses the
         // values current at request time.
         kludgeYieldParams[0] = PrefabLibrary.GetGuiPrefab(gameScreen);
-        kludgeYieldParams[1] = gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlay];
+        kludgeYieldParams[1] = gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlayParentObject];
         KludgeYielder.KludgeYield(
                 // The delegate to execute.
                 new KludgeYielder.KludgeYieldDelegateWithParams(SetOverlayGameScreenKludge),
@@ -157,7 +157,7 @@ using UnityEngine;
       * Removes any Overlay Screens from the screen
       */ 
     public static void RemoveOverlayGameScreens() {
-        CleanupStageParent(gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlay]);
+        CleanupStageParent(gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlayParentObject]);
     }
 
     #endregion Overlay Screens
@@ -288,7 +288,7 @@ using UnityEngine;
         }
 
         // Create New GUI prefabs.
-		AddGuiPrefabToStage(PrefabLibrary.GetGuiPrefab(gameScreen), gameStageParentObjects[(int)GameStageParentObjectEnum.Gui]);
+		AddGuiPrefabToStage(PrefabLibrary.GetGuiPrefab(gameScreen), gameStageParentObjects[(int)GameStageParentObjectEnum.GuiParentObject]);
 
         // Execute any specific game operations pertaining to the new game screen.
         if (currentGameScreen == GameScreenEnum.Puzzle) {
@@ -338,9 +338,9 @@ using UnityEngine;
         newSceneObject.transform.localPosition = Vector3.zero;
 
         // Add shadow overlay if we are loading up an overlay prefab.
-        if (stageParent == gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlay]) {
+        if (stageParent == gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlayParentObject]) {
             GameObject shadowPrefab = (GameObject)GameObject.Instantiate(PrefabLibrary.GetGuiPrefab(GameScreenEnum.ShadowOverlay));
-            shadowPrefab.transform.parent = gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlay].transform;
+            shadowPrefab.transform.parent = gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlayParentObject].transform;
             // z = 10 places the shadow behind the overlay GUI placed at local z = 0.
             shadowPrefab.transform.localPosition = new Vector3(0, 0, 10); // Anchor it in the background of the Overlay parent.
         }

@@ -477,7 +477,7 @@ public class GameSaveManager : MonoBehaviour
 			foreach (GameTileBase.GameTileSaveData saveData in TilesOnBoard)
 			{
 				// If this tile is a picture tile, get its index from its name.
-				if (saveData.Type == TilesOnBoard_GameTypeEnum.Standard)
+				if (saveData.Type == TileTypeEnum.Picture)
 				{
 					Vector2 index = GameTileStandard.GetProperIndexFromNameString(saveData.Name);
 					indices.Add(index);

@@ -22,7 +22,7 @@ public class GameTileBaseITweenBehavior : MonoBehaviour {
 	{ 
 		switch(controlledTile.Type) 
 		{
-			case TileTypeEnum.Basic:
+			case TileTypeEnum.Picture:
 				{
 					// Basic tiles shed child objects before being reused from the pen; other types
 					// are destroyed.

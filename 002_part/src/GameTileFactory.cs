@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Peltaria;
 
 /// <summary>
 /// Builds picture tiles and special tiles and parents them under the scene object named

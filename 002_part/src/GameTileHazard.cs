@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Peltaria;
 public class GameTileHazard : GameTileSpecial
 {
 	public enum HazardReturnEnum

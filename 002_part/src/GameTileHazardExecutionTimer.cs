@@ -1,5 +1,4 @@
 using UnityEngine;
-using Peltaria;
 
 //Represents a generic single-tile lifelyer
 

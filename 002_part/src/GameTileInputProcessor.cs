@@ -1,5 +1,4 @@
 using UnityEngine;
-using Peltaria;
 
 public class GameTileInputProcessor : MonoBehaviour
 {
@@ -12,15 +11,15 @@ public class GameTileInputProcessor : MonoBehaviour
 			GetComponent<PuzzleInputProcessor>();
 	}
 
-	public void OnReceivedInput(PeltariaTouch touch)
+	public void OnReceivedInput(FirebrandTouch touch)
 	{
 		// Only Began, Moved and Ended touches are forwarded; other phases are ignored, as is all
 		// input while puzzle input is disabled.
 		if (Puzzle.PuzzleInputEnabled)
 		{
-			if ((touch.phase == PeltariaTouchPhase.Began) ||
-				(touch.phase == PeltariaTouchPhase.Moved) ||
-				(touch.phase == PeltariaTouchPhase.Ended))
+			if ((touch.phase == FirebrandTouchPhase.Began) ||
+				(touch.phase == FirebrandTouchPhase.Moved) ||
+				(touch.phase == FirebrandTouchPhase.Ended))
 			{
 				puzzleInputProcessor.SetControlledTile(gameTile, touch);
 			}

@@ -47,12 +47,16 @@ public enum StickerEnum {
     Sticker35,
     Sticker36,
 
-    NumStickerEnums
+    NumStickerEnums,
+    Max = NumStickerEnums,
+    None,
 }
 
 public enum PrefabFamilyEnum {
     Invalid = -1,
     Naive = 0,
+    Max,
+    None,
 }
 
 public enum ParticleEmitterTypeEnum {
@@ -103,7 +107,8 @@ public enum AudioClipEnum {
     SFX_timer_out,
     SFX_timer_fill,
 
-    NumAudioClipEnums
+    NumAudioClipEnums,
+    None,
 }
 
 /// <summary>
@@ -168,7 +173,9 @@ public enum GameScreenEnum {
     MatchHelp,
     LockedLevelSelect,
 
-    NumGameScreenEnums
+    NumGameScreenEnums,
+    Max = NumGameScreenEnums,
+    None,
 }
 
 public enum CompactTypeEnum {
@@ -200,7 +207,9 @@ public enum DirectionEnum {
     Down,
     Right,
 
-    NumDirectionEnums
+    NumDirectionEnums,
+    Max = NumDirectionEnums,
+    None,
 }
 
 public enum LockPublicStateRefEnum {
@@ -277,7 +286,9 @@ public enum TileTypeEnum {
     Hazard,
     Special,
 
-    NumTileTypeEnums
+    NumTileTypeEnums,
+    Max = NumTileTypeEnums,
+    None,
 }
 
 //Standard Sounds
@@ -308,6 +319,8 @@ public enum SpecialTileEnum {
 
     NumTileEnums,
     Invalid = NumTileEnums,
+    Max = NumTileEnums,
+    None,
 }
 
 //Match Error Types
@@ -348,7 +361,9 @@ public enum EffectEnum
     TimeBonus,
 
     NumEnums,
-    Invalid = NumEnums
+    Invalid = NumEnums,
+    Max = NumEnums,
+    None,
 }
 
 public enum VictoryAudioEnum {
@@ -375,7 +390,9 @@ public enum PuzzleSpriteTypeEnum
     TrapDoor = 0,
     BorderClouds,
 
-    NumPuzzleSpriteEnums
+    NumPuzzleSpriteEnums,
+    Max = NumPuzzleSpriteEnums,
+    None,
 }
 
 public enum TrapDoorTypeEnum

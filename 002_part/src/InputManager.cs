@@ -309,7 +309,7 @@ public class FirebrandTouch
         deltaPosition = touch.deltaPosition;
         deltaTime = touch.deltaTime;
         tapCount = touch.tapCount;
-        phase = touch.phase;
+        phase = (FirebrandTouchPhase)touch.phase;
     }
 
     public FirebrandTouch(FirebrandTouch touch)

@@ -78,7 +78,7 @@ public class LevelInputProcessor : MonoBehaviour
             if (GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Story) && GameSaveManager.WhatIsSavedPuzzlesLevel(GamePuzzleModeEnum.Story) == LevelNumber)
             {
                 GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false,
-                                                new object[2] { LevelNumber, GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Story) });
+                                                new object[3] { LevelNumber, GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Story), GamePuzzleModeEnum.Story });
             }
             else
             {

@@ -8,9 +8,9 @@ public class LoadData : MonoBehaviour {
 		TestValue = Random.Range(1, 100);
 	}
 	
-	public void OnReceivedInput (PeltariaTouch touch) 
+	public void OnReceivedInput (FirebrandTouch touch) 
 	{
-		if(touch.phase == PeltariaTouchPhase.Ended)
+		if(touch.phase == FirebrandTouchPhase.Ended)
 		{
 			// Load returns null when nothing was saved under "Test", so that case only logs.
 			if(DataSerializer.Load("Test") != null)

@@ -74,7 +74,7 @@ public class LoadingGuiScript : MonoBehaviour
 
     public void PlayDoorAudio(bool _isShort)
     {
-        AudioClipEnum clip = (_isShort == true) ? AudioClipEnum.SFX_screen_door_small : AudioClipEnum.SFX_screen_door_big;
+        AudioClipEnum clip = (_isShort == true) ? AudioClipEnum.SFX_bikini_door_short : AudioClipEnum.SFX_bikini_door_open_long;
 
         AudioManager.PlaySFX(clip);
     }

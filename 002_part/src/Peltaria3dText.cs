@@ -5,7 +5,7 @@ using System.Collections.Generic;
 [Serializable]
 [ExecuteInEditMode]
 [AddComponentMenu("Peltaria Custom/Peltaria 3D Text")]
-public class Peltaria3dText : MonoBehaviour
+public class Firebrand3dText : MonoBehaviour
 {
     /// <summary>
     /// Material names are built as font name, this separator, then colour text. Split takes its

@@ -17,11 +17,11 @@ public class PlayButtonInputProcessor : MonoBehaviour {
     {
         if (gameObject.name == "PlayButton")
         {
-            GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, LevelSelectBackground.level, GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Story), GamePuzzleModeEnum.Story);
+            GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { LevelSelectBackground.level, GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Story), GamePuzzleModeEnum.Story });
         }
         else
         {
-            GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, LevelSelectBackground.level, GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Classic), GamePuzzleModeEnum.Classic);
+            GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { LevelSelectBackground.level, GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Classic), GamePuzzleModeEnum.Classic });
         }
 
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Firebrand.OpenFeint;
 #endregion
 
 public partial class Playfield {
@@ -87,12 +86,12 @@ public partial class Playfield {
 	/// </param>
 	public Playfield(Puzzle _myPuzzle, Vector2 _gridSize)
 	{
-		//Remember the gridSize and initialize the tileGrid array one larger in Y direction if in Gamble mode.
+		//Remember the gridSize and initialize the tileGrid array one larger in Y direction if in Story mode.
 		gridSize = _gridSize;
 		
-		if( GamePuzzleModeEnum.Gamble == Puzzle.PuzzleMode ) gridSize.y += 1;
+		if( GamePuzzleModeEnum.Story == Puzzle.PuzzleMode ) gridSize.y += 1;
 		
-		// In Gamble mode gridSize.y was already raised by one, so the array gets an extra row
+		// In Story mode gridSize.y was already raised by one, so the array gets an extra row
 		// above the visible board. Every loop bounded by gridSize.y therefore also visits that
 		// row.
 		tileGrid = new GameTileBase[(int)gridSize.x,(int)gridSize.y];
@@ -406,8 +405,8 @@ public partial class Playfield {
 			// current position. Two cells to the right gives +72 on x.
 			_visualTileScenePos = (Vector3)(destinationIndex-beginningIndex) * 36.0f + _selectedTile.TileObject.transform.localPosition;
 
-			// If puzzle is Gamble then execute instant tile move
-			if( GamePuzzleModeEnum.Gamble == Puzzle.PuzzleMode ) {
+			// If puzzle is Story then execute instant tile move
+			if( GamePuzzleModeEnum.Story == Puzzle.PuzzleMode ) {
 				// An index of -1 on x means the tile is not on the grid yet. RemoveTileFromGrid
 				// and ResetPlayfield both leave tiles at (-1,-1).
 				bool isNewTile = _selectedTile.CurrentIndex.x == -1.0f;
@@ -487,7 +486,7 @@ public partial class Playfield {
 				// if the next tile is off the board, test if it is off the board AND on a tile out there
 				if( _destinationIndex.x < 0.0f || _destinationIndex.y < 0.0f || _destinationIndex.x >= gridSize.x || _destinationIndex.y >= gridSize.y ) {
 					
-					if( GamePuzzleModeEnum.Gamble == Puzzle.PuzzleMode ) {
+					if( GamePuzzleModeEnum.Story == Puzzle.PuzzleMode ) {
 						// Only the one cell just past the edge reaches here, so the translation
 						// only ever sees -1 or gridSize on one axis.
 						Vector2 borderIndex = TranslateTileGridIndexToTrapDoorIndex( _destinationIndex );
@@ -575,7 +574,7 @@ public partial class Playfield {
 		bool playFieldComplete = CheckForPlayFieldCompletion();
 		
 		if( playFieldComplete ) {
-			if( GamePuzzleModeEnum.Gamble == Puzzle.PuzzleMode ) {
+			if( GamePuzzleModeEnum.Story == Puzzle.PuzzleMode ) {
 				Puzzle.ITextManager.AddIncidentalFloatingText( String.Format("+{0}", 3000), _scoreSpawnLoc, Vector3.up * 36.0f, 1.0f, ( 3.0f * Firebrand3dText.UniversalFontScale ), 0.0f );
 			}
 		}
@@ -598,12 +597,12 @@ public partial class Playfield {
 		// Check every tile to see if it is not null and if it is standard, and then if it is in the proper position, increment the number of tiles that are proplerly playset
 		for(int x = 0; x < (int)gridSize.x; ++x) {
 			// Both loops and expectedWinNumber use gridSize.x, so the check assumes a square
-			// board. The extra Gamble row is never scanned.
+			// board. The extra Story row is never scanned.
 			for(int y = 0; y < (int)gridSize.x; ++y) {
 				
 				if(tileGrid[x, y] != null) {
 				
-					if(tileGrid[x, y].Type == TileTypeEnum.Standard) {
+					if(tileGrid[x, y].Type == TileTypeEnum.Picture) {
 						
 						GameTileStandard testedTile = (GameTileStandard)tileGrid[x, y];
 						
@@ -768,7 +767,7 @@ public partial class Playfield {
 			{
 				switch( _touchPhase ) {
 				case FirebrandTouchPhase.Began:
-					if( _tile.Type == TileTypeEnum.Standard ) {
+					if( _tile.Type == TileTypeEnum.Picture ) {
 						GameTileStandard trackedStandardTile = (GameTileStandard)_tile;
 						UpdateSolutionImage(trackedStandardTile.ProperIndex);
 						turnOnSelectionBox = true;
@@ -830,8 +829,8 @@ public partial class Playfield {
 		// since the special was used to create a new tile, we can now get rid of the highlight associated with the current tile
 		RemoveTileHighlight();		
 		
-		// Only perform this with Gamble mode Manipulator
-		if( _colliderTile.CurrentManipulator == SpecialTileManipulator.Gamble ) {
+		// Only perform this with the player as Manipulator
+		if( _colliderTile.CurrentManipulator == TileManipulatorEnum.Human ) {
 			int tileLevel = 1;
 			Vector2 collidedAgainstIndex = _collidedAgainst.CurrentIndex;
 			Vector3 replacementLocation = _collidedAgainst.TileObject.transform.localPosition;
@@ -926,7 +925,7 @@ public partial class Playfield {
 			}
 			
 			PlayCollisionVisual(_isPositive, scenePosition);
-		} // IF SpecialTileManipulator = Gamble;
+		} // IF TileManipulatorEnum = Human;
 	}
 
 	/// <summary>
@@ -998,6 +997,12 @@ public partial class Playfield {
 		}}}}
 		
 		return adjacentTiles;
+	}
+
+	private void GetMinAndMaxAdjacencies(Vector2 _tileIndex, out Vector2 _indexMin, out Vector2 _indexMax) {
+		// the rectangle of adjacency is the tile and its neighbours, kept inside the grid
+		_indexMin = new Vector2( Mathf.Max( _tileIndex.x - 1, 0 ), Mathf.Max( _tileIndex.y - 1, 0 ) );
+		_indexMax = new Vector2( Mathf.Min( _tileIndex.x + 1, gridSize.x - 1 ), Mathf.Min( _tileIndex.y + 1, gridSize.y - 1 ) );
 	}
 
 	public List<GameTileBase> GetHorizontallyColinearTiles(Vector2 _tileIndex) {
@@ -1122,7 +1127,7 @@ public partial class Playfield {
 		for(int row = 0; row < gridSize.x; row++) {
 			for(int column = 0; column < gridSize.y; column++) {
 				if(tileGrid[row,column] != null) {
-					if(tileGrid[row,column].Type != TileTypeEnum.Standard) {
+					if(tileGrid[row,column].Type != TileTypeEnum.Picture) {
 						// Any tile that is not Standard is cast to GameTileSpecial, so every other
 						// tile type must derive from it or this throws.
 						if(((GameTileSpecial)tileGrid[row,column]).SpecialTileType == _type) {

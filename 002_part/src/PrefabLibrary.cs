@@ -291,7 +291,7 @@ public static class PrefabLibrary {
         LoadPrefabs(prefabFamily);
         ForceTextureDataIntoMemory();
         if (forceGarbageCollection) {
-            GarbageCollector.ExecuteGC();
+            GarbageCollector.ExecuteGC( null );
         }
     }
 

@@ -220,6 +220,11 @@ public class Puzzle
         get { return timeToCompletePuzzle; }
     }
     
+    public static float PuzzleGridTileSideLength
+    {
+        get { return DesignConfigValues.tileSize; }
+    }
+    
     public static float GetPuzzleTime()
     {
         return gameTimer.GetATime(puzzleTimerIndex);
@@ -598,9 +603,6 @@ public class Puzzle
         {
             case GamePuzzleModeEnum.Story:
                 CheckForSpecialExecution();
-                break;
-            
-            case GamePuzzleModeEnum.Smash:
                 break;
         }
     }

@@ -1,20 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-#region Enums -- Effects are tied to these enums
-public enum SpecialTileEnum
-{
-	None,
-	CrateItem,
-	StormCloud,
-	ThiefTeddy,
-	ClockItem,
-	BlueHeart,
-	RockItem,
-	Max
-}
-#endregion Enums
-
 /// <summary>
 /// Indicates the state of the special tile.
 /// </summary>

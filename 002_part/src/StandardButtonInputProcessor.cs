@@ -79,19 +79,19 @@ public class StandardButtonInputProcessor : MonoBehaviour
 	/// <param name='touch'>
 	/// Touch.
 	/// </param>
-	void OnReceivedInput(PeltariaTouch touch)
+	void OnReceivedInput(FirebrandTouch touch)
 	{
 		// Don't continue if the button is disabled.
 		if (thisButtonEnabled)
 		{
 			// MouseButtonDown of some kind
-			if (touch.phase == PeltariaTouchPhase.Began &&
+			if (touch.phase == FirebrandTouchPhase.Began &&
 				StandardButtonInputProcessor.anyButtonPressed == false)
 			{
 				ButtonPressed = true;
 			}
 			// OnMouseUp - execute call
-			else if(touch.phase == PeltariaTouchPhase.Ended &&
+			else if(touch.phase == FirebrandTouchPhase.Ended &&
 				thisButtonPressed)
 			{
 				if (buttonSFX != AudioClipEnum.None)
@@ -106,7 +106,7 @@ public class StandardButtonInputProcessor : MonoBehaviour
 					this.SendMessage("ExecuteButtonAction");
 			}
 			// OnMouseExit
-			else if (touch.phase == PeltariaTouchPhase.Exited)
+			else if (touch.phase == FirebrandTouchPhase.Exited)
 			{
 				ButtonPressed = false;
 			}

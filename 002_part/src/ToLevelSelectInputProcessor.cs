@@ -19,10 +19,10 @@ public class ToLevelSelectInputProcessor : MonoBehaviour
 			{
 				// From level select this starts the selected level directly, without touching
 				// stickers.
-				GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false,
+				GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] {
 					GameObject.Find("LevelSelectBackground")
 					.GetComponent<LevelSelectInformation>()
-					.level, false);
+					.level, false, GamePuzzleModeEnum.Story });
 			}
 			else
 			{

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum AffectedTilesEnum
+{
+	None,
+	Adjacent,
+	ColinearHorizontal,
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+/// <summary>
+/// The start: builds the first scene, boots the game and steps frames on typed commands.
+/// </summary>
+public static class Program
+{
+    private static readonly string[] stageParents = { "GuiParent", "PuzzleParent", "GuiOverlayParent", "LoadScreenParent" };
+
+    public static int Main(string[] args)
+    {
+        Debug.isDebugBuild = Array.IndexOf(args, "--debug") >= 0;
+        Scene.Boot();
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line.Trim());
+            try
+            {
+                Run(words);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
+        }
+        return 0;
+    }
+
+    private static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "tap":
+                Tap(string.Join(" ", words, 1, words.Length - 1));
+                break;
+            case "drag":
+                Drag(string.Join(" ", words, 1, words.Length - 3), Number(words[words.Length - 2]), Number(words[words.Length - 1]));
+                break;
+            case "wait":
+                EngineHost.RunSeconds(Number(words[1]));
+                break;
+            case "show":
+                Show();
+                break;
+            case "file":
+                FileBrowser.Open.Answer(words[1] == "cancel" ? null : string.Join(" ", words, 1, words.Length - 1));
+                EngineHost.RunSeconds(0.5f);
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("commands: tap NAME, drag NAME DX DY, wait SECONDS, show, file PATH|cancel, quit");
+                break;
+        }
+    }
+
+    public static void Tap(string name)
+    {
+        Vector3 point = PointOf(name);
+        EngineHost.SetMouse(point, true);
+        EngineHost.Step();
+        EngineHost.SetMouse(point, false);
+        EngineHost.Step();
+        EngineHost.RunSeconds(0.5f);
+    }
+
+    public static void Drag(string name, float dx, float dy)
+    {
+        const int moveFrames = 6;
+        Vector3 point = PointOf(name);
+        EngineHost.SetMouse(point, true);
+        EngineHost.Step();
+        for (int i = 1; i <= moveFrames; i++)
+        {
+            EngineHost.SetMouse(point + new Vector3(dx, dy, 0f) * ((float)i / moveFrames), true);
+            EngineHost.Step();
+        }
+        EngineHost.SetMouse(point + new Vector3(dx, dy, 0f), false);
+        EngineHost.Step();
+        EngineHost.RunSeconds(0.5f);
+    }
+
+    /// <summary>The screen point of the named active object that a camera sees, preferring one with a collider.</summary>
+    public static Vector3 PointOf(string name)
+    {
+        Vector3? found = null;
+        foreach (GameObject go in EngineHost.SceneObjects)
+        {
+            if (go.active && go.name == name)
+            {
+                Vector3? point = EngineHost.ScreenPointOf(go);
+                if (point.HasValue && (found == null || go.GetComponent<Collider>() != null))
+                {
+                    found = point;
+                }
+            }
+        }
+        if (found == null)
+        {
+            throw new ArgumentException("no object on screen named " + name);
+        }
+        return found.Value;
+    }
+
+    public static void Show()
+    {
+        foreach (string parent in stageParents)
+        {
+            GameObject go = GameObject.Find(parent);
+            if (go != null && go.transform.childCount > 0)
+            {
+                Print(go.transform, 0);
+            }
+        }
+    }
+
+    private static void Print(Transform t, int depth)
+    {
+        if (!t.gameObject.active)
+        {
+            return;
+        }
+        TextMesh text = t.GetComponent<TextMesh>();
+        Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty));
+        foreach (Transform child in t)
+        {
+            Print(child, depth + 1);
+        }
+    }
+
+    private static float Number(string word)
+    {
+        return float.Parse(word, CultureInfo.InvariantCulture);
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One booted game for all tests, the way the start boots it, with its data in a temporary folder.
+/// The game keeps static state for the life of the program, so the tests share it in one collection.
+/// </summary>
+public class GameWorld
+{
+    public GameWorld()
+    {
+        string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataPath);
+        Application.persistentDataPath = dataPath;
+        Scene.Boot();
+    }
+
+    public static GameObject Screen(string parent)
+    {
+        Transform stage = GameObject.Find(parent).transform;
+        return stage.childCount > 0 ? stage.GetChild(stage.childCount - 1).gameObject : null;
+    }
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameWorld>
+{
+}
