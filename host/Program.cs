@@ -130,7 +130,8 @@ public static class Program
             return;
         }
         TextMesh text = t.GetComponent<TextMesh>();
-        Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty));
+        string squashed = t.localScale.x == 0f || t.localScale.y == 0f ? "  (squashed)" : string.Empty;
+        Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty) + squashed);
         foreach (Transform child in t)
         {
             Print(child, depth + 1);

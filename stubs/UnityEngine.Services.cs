@@ -117,9 +117,10 @@ namespace UnityEngine
         public static int height { get; set; } = 768;
         public static bool fullScreen { get; set; }
 
+        // the desktop's resolution, larger than the game's window
         public static Resolution currentResolution
         {
-            get { return new Resolution { width = width, height = height }; }
+            get { return new Resolution { width = 1920, height = 1080 }; }
         }
 
         public static void SetResolution(int width, int height, bool fullscreen)

@@ -17,6 +17,24 @@ public class GameWorld
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
         Scene.Boot();
+        ScreenAfterBoot = GameManager.CurrentGameScreen;
+        GuiAfterBoot = Screen("GuiParent").name;
+    }
+
+    public static GameScreenEnum ScreenAfterBoot;
+    public static string GuiAfterBoot;
+
+    /// <summary>Changes the primary screen through the loading doors and waits for them to open.</summary>
+    public static void GoTo(GameScreenEnum screen)
+    {
+        GameManager.RemoveOverlayGameScreens();
+        GameManager.SetPrimaryGameScreen(screen);
+        EngineHost.RunSeconds(4f);
+    }
+
+    public static void Tap(string name)
+    {
+        Program.Tap(name);
     }
 
     public static GameObject Screen(string parent)
