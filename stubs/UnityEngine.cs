@@ -822,11 +822,37 @@ namespace UnityEngine
             c.owner = go;
             go.components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null)
+            {
+                FillSerializedDefaults(mb);
+            }
             if (mb != null && go.inScene)
             {
                 behaviours.Add(mb);
             }
             return c;
+        }
+
+        // As the engine's serializer does, a script's public arrays, lists and serializable classes are
+        // never null: empty ones and fresh instances stand where nothing was set.
+        private static void FillSerializedDefaults(MonoBehaviour b)
+        {
+            foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type t = f.FieldType;
+                if (f.IsInitOnly || f.GetValue(b) != null || typeof(Object).IsAssignableFrom(t) || t == typeof(string))
+                {
+                    continue;
+                }
+                if (t.IsArray)
+                {
+                    f.SetValue(b, Array.CreateInstance(t.GetElementType(), 0));
+                }
+                else if ((t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || (t.IsSerializable && t.IsClass && !t.IsAbstract && (t.Namespace == null || !t.Namespace.StartsWith("System")) && t.GetConstructor(Type.EmptyTypes) != null && !typeof(Delegate).IsAssignableFrom(t)))
+                {
+                    f.SetValue(b, Activator.CreateInstance(t));
+                }
+            }
         }
 
         internal static void Awaken(MonoBehaviour b)
