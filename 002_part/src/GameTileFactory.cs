@@ -19,16 +19,15 @@ public class GameTileFactory
 	}
 
 	/// <summary>
-	/// In Classic mode the new picture tiles go to the launcher's holding pen, in any other mode
+	/// In Story mode the new picture tiles go to the launcher's holding pen, in any other mode
 	/// they are placed straight onto the playfield. _lvlString is not read here.
 	/// </summary>
 	public void CreateInitialTiles(string _lvlString, Material _levelImg, List<Vector2> _tilesOnBoard)
 	{
 		List<GameTileBase> tempList = CreatePictureTiles(Puzzle.PlayField, _levelImg, _tilesOnBoard);
 
-		if (Puzzle.PuzzleMode == GamePuzzleModeEnum.Classic)
+		if (Puzzle.PuzzleMode == GamePuzzleModeEnum.Story)
 		{
-			// With no launcher in Classic mode the created tiles are not handed anywhere.
 			if (Puzzle.TileLauncher != null)
 			{
 				for (int count = 0; count < tempList.Count; count++)

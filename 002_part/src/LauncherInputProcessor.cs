@@ -5,8 +5,8 @@ public class LauncherInputProcessor : MonoBehaviour
 {
 	public void OnReceivedInput(FirebrandTouch touch) {
 		
-		// Input counts only in Classic mode and only while this component is enabled.
-		if(enabled && Puzzle.PuzzleMode == GamePuzzleModeEnum.Classic) {
+		// Input counts only in Story mode and only while this component is enabled.
+		if(enabled && Puzzle.PuzzleMode == GamePuzzleModeEnum.Story) {
 			if(touch.phase == FirebrandTouchPhase.Began && Puzzle.PuzzleInputEnabled && Puzzle.TileLauncher.ManuallyLaunch) {
 				Puzzle.TileLauncher.HandleTileLaunch();
 				((PackedSprite)gameObject.GetComponent<PackedSprite>()).PlayAnim("Down");

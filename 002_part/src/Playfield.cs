@@ -197,9 +197,8 @@ public partial class Playfield {
 		
 		List<Vector2> listOfNeighboringTiles = new List<Vector2>();
 		
-		// This is a throwaway tile used only so the first comparison below has a TileObject to
-		// compare against. It is never placed in the grid.
-		GameTileBase previouslyMovedTile = new GameTileStandard(_currentTile.CurrentIndex, _currentTile.MyPlayfield);
+		// No tile has moved yet, so the first pick is never skipped.
+		GameTileBase previouslyMovedTile = null;
 		
 		// Each pass slides one real neighbour into the gap, so the board stays solvable. When the
 		// neighbour picked is the tile that just moved, i is decremented and the pass is retried,
@@ -227,7 +226,7 @@ public partial class Playfield {
 			_currentTile = tileGrid[(int)tmp2.x, (int)tmp2.y];
 			
 			// Skip the tile that was just moved so it is not moved straight back
-			if( _currentTile.TileObject != previouslyMovedTile.TileObject ) {
+			if( _currentTile != previouslyMovedTile ) {
 				
 				// The tile is remembered before the move so the next pass will not pick it again
 				// and simply undo this swap.

@@ -12,10 +12,9 @@ public class RainbowTimerStartup : MonoBehaviour
 	void Start() 
 	{
 		bStart = false;
-		// Only Classic mode holds back input until the timer has filled.
-		if(Puzzle.PuzzleMode == GamePuzzleModeEnum.Classic) {
-			attachedTimer = gameObject.GetComponent<TimerRotationScript>();
-			
+		attachedTimer = gameObject.GetComponent<TimerRotationScript>();
+		// Only Story mode holds back input until the timer has filled.
+		if(Puzzle.PuzzleMode == GamePuzzleModeEnum.Story) {
 			GameObject go = GameObject.Find("Launcher");
 			timerStart = go.GetComponent<TimerStartInputProcessor>();
 			launcherInput = go.GetComponent<LauncherInputProcessor>();
