@@ -103,6 +103,103 @@ public class PuzzleTests
     }
 
     [Fact]
+    public void ADragSlidesATileIntoTheGapScoresAndStartsTheClock()
+    {
+        Enter(1);
+        int[] board = Board();
+        int gap = Gap(board);
+        int cell = new List<int>(Neighbours(gap))[0];
+        GameTileStandard tile = Tiles().Find(t => t.CurrentIndex == new Vector2(cell % 4, cell / 4));
+
+        // Holding the tile highlights it on the board and its own cell in the solution picture.
+        Vector3 point = Program.PointOf(tile.TileObject.name);
+        EngineHost.SetMouse(point, true);
+        EngineHost.Step(2);
+        Assert.True(GameObject.Find("SelectionBox").active);
+        Assert.Equal(tile.TileObject.transform.position.x, GameObject.Find("SelectionTile").transform.position.x);
+        EngineHost.SetMouse(point, false);
+        EngineHost.Step(2);
+        Assert.Null(GameObject.Find("SelectionBox"));
+
+        Assert.False(Puzzle.GameTimer.IsActive);
+        Slide(cell, gap);
+        Assert.Equal(new Vector2(gap % 4, gap / 4), tile.CurrentIndex);
+        Assert.Equal(new Vector3(gap % 4 * 36f - 54f, gap / 4 * 36f - 54f, 0f), tile.TileObject.transform.localPosition);
+        Assert.Equal(1, Puzzle.GameScore);
+        Assert.Equal("1", GameObject.Find("ScoreText").GetComponent<TextMesh>().text);
+        Assert.True(Puzzle.GameTimer.IsActive);
+        Assert.True(Puzzle.GetPuzzleTime() > 0f);
+
+        // A drag toward the wall is refused: nothing moves, no point, and the donk sounds.
+        int corner = System.Array.Find(new[] { 0, 12, 3, 15 }, c => Board()[c] != 15);
+        GameTileStandard blocked = Tiles().Find(t => t.CurrentIndex == new Vector2(corner % 4, corner / 4));
+        Program.Drag(blocked.TileObject.name, corner % 4 == 0 ? -36f : 36f, 0f);
+        Assert.Equal(new Vector2(corner % 4, corner / 4), blocked.CurrentIndex);
+        Assert.Equal(1, Puzzle.GameScore);
+        Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_tile_donk));
+    }
+
+    [Fact]
+    public void SolvingTheBoardWinsAndKeepsTheResults()
+    {
+        GameSaveManager.CleanGameSaveData();
+        Enter(1);
+        List<int> moves = Solution(Board());
+        Assert.InRange(moves.Count, 1, 9);
+        foreach (int cell in moves)
+        {
+            // No win while any tile is still out of place, even as single tiles land on their own cells.
+            Assert.False(Puzzle.IsGameWonOrOver());
+            Slide(cell, Gap(Board()));
+        }
+        Assert.True(Puzzle.IsGameWonOrOver());
+        Assert.Equal(moves.Count, Puzzle.GameScore);
+        float time = Puzzle.GameTimer.CurrentTime;
+
+        EngineHost.RunSeconds(1f);
+        Assert.Equal("YouWinGUI(Clone)", GameObject.Find("GuiOverlayParent").transform.GetChild(0).name);
+        Assert.Equal(time, Puzzle.GameTimer.CurrentTime);
+        EngineHost.RunSeconds(3f);
+        Assert.Equal(2, GameSaveManager.WhatIsHighestLevel(GamePuzzleModeEnum.Story));
+        Assert.Equal(moves.Count, GameSaveManager.WhatIsHighestScore(1, GamePuzzleModeEnum.Classic));
+        Assert.Equal(time, GameSaveManager.WhatIsTheBestTime(1, GamePuzzleModeEnum.Classic));
+        Assert.Equal(1, GameSaveManager.DoWeHaveStickersWaiting());
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.PuzzleComplete, GameManager.CurrentGameScreen);
+        Assert.Equal(0, GameObject.Find("PuzzleParent").transform.childCount);
+    }
+
+    [Fact]
+    public void WaitingOutTheClockLoses()
+    {
+        Enter(1);
+        int loses = GameSaveManager.GetGameLoseCount();
+        Transform clock = GameObject.Find("RainbowClock").transform;
+        Assert.Equal(0f, clock.localRotation.eulerAngles.z, 1);
+        int gap = Gap(Board());
+        Slide(new List<int>(Neighbours(gap))[0], gap);
+
+        EngineHost.RunSeconds(200f);
+        Assert.Equal(270f, clock.localRotation.eulerAngles.z, 0);
+        EngineHost.RunSeconds(170f);
+        Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
+        Assert.False(Puzzle.IsGameWonOrOver());
+        EngineHost.RunSeconds(30f);
+        Assert.True(Puzzle.IsGameWonOrOver());
+        Assert.False(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
+        Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_out));
+        Assert.Equal(loses + 1, GameSaveManager.GetGameLoseCount());
+        Assert.NotNull(Tiles()[0].TileObject.GetComponent<iTween>());
+
+        EngineHost.RunSeconds(4f);
+        Assert.Equal("GameOverGUI(Clone)", GameObject.Find("GuiOverlayParent").transform.GetChild(0).name);
+        Assert.Equal(0f, GameObject.Find("AudioManagerAudioSourceObject").GetComponent<AudioSource>().volume);
+        GameWorld.Tap("MainMenuButton");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.MainMenu, GameManager.CurrentGameScreen);
+    }
+
+    [Fact]
     public void TheScrambleStartsFromTheTopRightGapAndNeverMovesATileStraightBack()
     {
         object swaps = DesignConfigValues.levelConfigValuesDictionary["SwapsToMakeInClassicMode_Level1"];

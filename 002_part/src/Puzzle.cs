@@ -666,7 +666,7 @@ public class Puzzle
         }
 
         //Stop game time
-        gameTimer.PauseATime(puzzleTimerIndex);
+        gameTimer.PauseTimer();
         
         PlayField.DisableAllHazardTimers();
 
