@@ -200,6 +200,90 @@ public class PuzzleTests
     }
 
     [Fact]
+    public void PauseStopsTheClockAndItsButtonsGoOnRestartOrLeave()
+    {
+        Enter(3);
+        GameWorld.Tap("MenuButton");
+        Assert.Equal("MidGamePauseGUI(Clone)", GameObject.Find("GuiOverlayParent").transform.GetChild(0).name);
+        Assert.True(PauseManager.IsPaused());
+        Assert.False(Puzzle.GameTimer.IsActive);
+        GameWorld.Tap("ResumeButton");
+        Assert.Equal(0, GameObject.Find("GuiOverlayParent").transform.childCount);
+        Assert.False(PauseManager.IsPaused());
+
+        // The first slide after a pause still starts the puzzle's clock.
+        int gap = Gap(Board());
+        Slide(new List<int>(Neighbours(gap))[0], gap);
+        EngineHost.RunSeconds(2f);
+        Assert.InRange(Puzzle.GetPuzzleTime(), 2f, 3f);
+
+        GameWorld.Tap("MenuButton");
+        float time = Puzzle.GetPuzzleTime();
+        EngineHost.RunSeconds(2f);
+        Assert.Equal(time, Puzzle.GetPuzzleTime());
+        GameWorld.Tap("RestartButton");
+        EngineHost.RunSeconds(7f);
+        Assert.Equal(GameScreenEnum.Puzzle, GameManager.CurrentGameScreen);
+        Assert.Equal(3, GameManager.CurrentGameLevel);
+        Assert.Equal(GamePuzzleModeEnum.Classic, Puzzle.PuzzleMode);
+        Assert.Equal(0, Puzzle.GameScore);
+        Assert.Equal(15, Tiles().Count);
+
+        GameWorld.Tap("MenuButton");
+        GameWorld.Tap("LevelSelectButton");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(Globals.GetProperLevelSelectScreen(), GameManager.CurrentGameScreen);
+        Assert.Equal(0, GameObject.Find("PuzzleParent").transform.childCount);
+        Assert.Null(GameObject.Find("GameTimer"));
+        Assert.Equal("peldelin-christmas-main-menu", GameObject.Find("AudioManagerAudioSourceObject").GetComponent<AudioSource>().clip.name);
+
+        Enter(3);
+        GameWorld.Tap("MenuButton");
+        GameWorld.Tap("MainMenuButton");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.MainMenu, GameManager.CurrentGameScreen);
+        Assert.Null(GameManager.CurPuzzle);
+    }
+
+    [Fact]
+    public void EveryFifteenHundredPointsGiveThirtySecondsBackAndTextFloatsUp()
+    {
+        Enter(1);
+        int gap = Gap(Board());
+        Slide(new List<int>(Neighbours(gap))[0], gap);
+        EngineHost.RunSeconds(371f);
+        Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
+        float time = Puzzle.GetPuzzleTime();
+
+        Puzzle.AdjustScore(1498);
+        Assert.Equal(time, Puzzle.GetPuzzleTime());
+        Puzzle.AdjustScore(1);
+        Assert.Equal("1,500", GameObject.Find("ScoreText").GetComponent<TextMesh>().text);
+        Assert.Equal(time - 30f, Puzzle.GetPuzzleTime(), 3);
+        Assert.False(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
+        EngineHost.RunSeconds(31f);
+        Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
+
+        time = Puzzle.GetPuzzleTime();
+        Puzzle.AdjustScore(-5000);
+        Assert.Equal(0, Puzzle.GameScore);
+        Assert.Equal(time, Puzzle.GetPuzzleTime());
+        Puzzle.AdjustScore(3000);
+        Assert.Equal(time - 60f, Puzzle.GetPuzzleTime(), 3);
+
+        Puzzle.ITextManager.AddIncidentalFloatingText("+3000", Vector3.zero, Vector3.up * 36f, 1f, 1f, 0f);
+        GameObject text = GameWorld.Screen("GuiOverlayParent");
+        Assert.Equal("+3000", text.GetComponent<TextMesh>().text);
+        EngineHost.RunSeconds(1.5f);
+        Assert.Equal(36f, text.transform.localPosition.y, 1);
+        Assert.False(text.renderer.enabled);
+        Puzzle.ITextManager.AddIncidentalFloatingText("+500", Vector3.zero, Vector3.up * 36f, 1f, 1f, 0f);
+        Assert.Same(text, GameWorld.Screen("GuiOverlayParent"));
+        Assert.Equal("+500", text.GetComponent<TextMesh>().text);
+        Assert.True(text.renderer.enabled);
+    }
+
+    [Fact]
     public void TheScrambleStartsFromTheTopRightGapAndNeverMovesATileStraightBack()
     {
         object swaps = DesignConfigValues.levelConfigValuesDictionary["SwapsToMakeInClassicMode_Level1"];

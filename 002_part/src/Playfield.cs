@@ -439,9 +439,7 @@ public partial class Playfield {
 				// In Classic mode each successful slide counts one point. The first move also
 				// starts the timer.
 				Puzzle.AdjustScore(1);
-				if(false == Puzzle.GameTimer.IsActive) {
-					Puzzle.StartGameTimer();
-				}
+				Puzzle.StartGameTimer();
 			}
 			
 		} // if CanTileMove
