@@ -153,7 +153,7 @@ namespace UnityEngine
     {
         private sealed class Assignment
         {
-            internal Component target;
+            internal object target;
             internal MemberInfo member;
             internal string value;
             internal int line;
@@ -296,17 +296,32 @@ namespace UnityEngine
                     throw Fail(file, line, "expected field=value, got '" + pair + "'");
                 }
                 string memberName = pair.Substring(0, at).Trim();
-                MemberInfo member = type.GetField(memberName, BindingFlags.Public | BindingFlags.Instance);
+                object target = component;
+                Type targetType = type;
+                // "field.member" sets a member of a serializable class held in the field
+                int dot = memberName.IndexOf('.');
+                if (dot > 0)
+                {
+                    FieldInfo holder = type.GetField(memberName.Substring(0, dot), BindingFlags.Public | BindingFlags.Instance);
+                    target = holder != null ? holder.GetValue(component) : null;
+                    if (target == null)
+                    {
+                        throw Fail(file, line, "no object in field '" + memberName.Substring(0, dot) + "' on " + type.Name);
+                    }
+                    targetType = target.GetType();
+                    memberName = memberName.Substring(dot + 1);
+                }
+                MemberInfo member = targetType.GetField(memberName, BindingFlags.Public | BindingFlags.Instance);
                 if (member == null || ((FieldInfo)member).IsInitOnly || ((FieldInfo)member).IsLiteral)
                 {
-                    PropertyInfo p = type.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+                    PropertyInfo p = targetType.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
                     member = p != null && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 ? p : null;
                 }
                 if (member == null)
                 {
-                    throw Fail(file, line, "unknown field '" + memberName + "' on " + type.Name);
+                    throw Fail(file, line, "unknown field '" + memberName + "' on " + targetType.Name);
                 }
-                assignments.Add(new Assignment { target = component, member = member, value = pair.Substring(at + 1), line = line });
+                assignments.Add(new Assignment { target = target, member = member, value = pair.Substring(at + 1), line = line });
             }
         }
 
