@@ -109,7 +109,7 @@ public class LevelSelectInformation : MonoBehaviour
         if (PanelIsOpen == true)
         {
             iTween.MoveTo(panel.gameObject, iTween.Hash("position",
-                    new Vector3(originalXPos - offset, panel.transform.position.y, panel.transform.position.z), "time", 0.5f));
+                    new Vector3(originalXPos, panel.transform.position.y, panel.transform.position.z), "time", 0.5f));
         }
         PanelIsOpen = false;
         expandButton.active = false;

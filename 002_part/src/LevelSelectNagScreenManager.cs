@@ -50,11 +50,21 @@ public class LevelSelectNagScreenManager : MonoBehaviour
         PeldelinGameUnlockPurchaseManager.AttemptGameUnlockPurchase();
     }
 
+    // Points the Purchase button's tween completion back here, with the dialog to close, as
+    // EditorNagScreenManager.ShowPopup does.
+    void JoinPurchaseButton(GameObject _nagDialog)
+    {
+        ITweenBuddy buddy = _nagDialog.transform.FindChild("Purchase").GetComponent<ITweenBuddy>();
+        buddy.ChangeITweenParameter("oncompletetarget", gameObject, true);
+        buddy.ChangeITweenParameter("oncompleteparams", _nagDialog, true);
+    }
+
     public void ShowPopup()
     {
         GameObject sampleInstance = (GameObject)Instantiate(NagDialogPrefab);
         sampleInstance.transform.parent = GameManager.GetGameStageParentObject(GameStageParentObjectEnum.GuiOverlayParentObject).transform;
         sampleInstance.transform.localPosition = Vector3.back * 3.0f;
+        JoinPurchaseButton(sampleInstance);
         sampleInstance.GetComponent<ITweenBuddy>().CallITweenFunction();
     }
 
@@ -63,6 +73,7 @@ public class LevelSelectNagScreenManager : MonoBehaviour
         GameObject sampleInstance = (GameObject)Instantiate(NagDialogPrefab);
         sampleInstance.transform.parent = GameManager.GetGameStageParentObject(GameStageParentObjectEnum.GuiOverlayParentObject).transform;
         sampleInstance.transform.localPosition = Vector3.back * 3.0f;
+        JoinPurchaseButton(sampleInstance);
         sampleInstance.GetComponent<ITweenBuddy>().ChangeITweenParameter("delay", 0.8f);
         sampleInstance.GetComponent<ITweenBuddy>().CallITweenFunction();
     }
