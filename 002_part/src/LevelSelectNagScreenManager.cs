@@ -50,13 +50,10 @@ public class LevelSelectNagScreenManager : MonoBehaviour
         PeldelinGameUnlockPurchaseManager.AttemptGameUnlockPurchase();
     }
 
-    // Points the Purchase button's tween completion back here, with the dialog to close, as
-    // EditorNagScreenManager.ShowPopup does.
+    // Points the Purchase button's tween completion back here, as EditorNagScreenManager.ShowPopup does.
     void JoinPurchaseButton(GameObject _nagDialog)
     {
-        ITweenBuddy buddy = _nagDialog.transform.FindChild("Purchase").GetComponent<ITweenBuddy>();
-        buddy.ChangeITweenParameter("oncompletetarget", gameObject, true);
-        buddy.ChangeITweenParameter("oncompleteparams", _nagDialog, true);
+        _nagDialog.transform.FindChild("Purchase").GetComponent<ITweenBuddy>().ChangeITweenParameter("oncompletetarget", gameObject, true);
     }
 
     public void ShowPopup()
