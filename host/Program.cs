@@ -75,7 +75,8 @@ public static class Program
 
     public static void Drag(string name, float dx, float dy)
     {
-        const int moveFrames = 6;
+        // one move a frame, a frame for each 5 pixels (at least 6), so a short stroke gives many moves
+        int moveFrames = Math.Max(6, (int)(Math.Max(Math.Abs(dx), Math.Abs(dy)) / 5f));
         Vector3 point = PointOf(name);
         EngineHost.SetMouse(point, true);
         EngineHost.Step();

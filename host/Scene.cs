@@ -42,7 +42,7 @@ public static class Scene
 
         GameObject minimize = AddChild(master, "MinimizeFullScreen", 0f);
         minimize.AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 1f);
-        minimize.transform.localPosition = new Vector3(0f, 0f, 400f);
+        minimize.transform.localPosition = new Vector3(0f, 0f, -400f);
         minimize.AddComponent<MinimizeInputProcessor>();
 
         GameObject splash = AddChild(master, "SplashScreen", -300f);
