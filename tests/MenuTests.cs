@@ -197,6 +197,29 @@ public class MenuTests
     }
 
     [Fact]
+    public void CreditsFloatUpInFileOrderThenGoBackToOptions()
+    {
+        OpenOptions();
+        GameWorld.Tap("CreditsButton");
+        List<string> texts = new List<string>();
+        foreach (Transform t in GameObject.Find("GuiOverlayParent").transform)
+        {
+            if (t.GetComponent<IncidentalText>() != null)
+            {
+                texts.Add(t.GetComponent<TextMesh>().text);
+            }
+        }
+        Assert.Equal(new[] { "Tile Tales", "Design", "Alex Doe", "Sam Roe", "Programming", "Jo Poe", "Kim Moe", "Art", "Lee Noe", "Music", "Pat Coe", "Testing", "Max Loe", "Legal", "All rights reserved by their owners." }, texts);
+        EngineHost.RunSeconds(25f);
+        Assert.NotNull(Find("OptionsGUI(Clone)"));
+
+        GameWorld.Tap("CreditsButton");
+        GameWorld.Tap("CloseCreditsButton");
+        Assert.NotNull(Find("OptionsGUI(Clone)"));
+        Assert.Null(Find("CreditsGUI(Clone)"));
+    }
+
+    [Fact]
     public void TheQuitDialogOpensOnceNoClosesItAndYesQuits()
     {
         GameWorld.GoTo(GameScreenEnum.MainMenu);
