@@ -31,7 +31,7 @@ public class LaunchTests
     public void AnOverlayShadowBlocksTapsOnTheScreenBehindIt()
     {
         GameWorld.GoTo(GameScreenEnum.MainMenu);
-        GameManager.SetOverlayGameScreen(GameScreenEnum.Credits);
+        GameManager.SetOverlayGameScreen(GameScreenEnum.Options);
         EngineHost.RunSeconds(0.5f);
         Assert.Equal("ShadowOverlayGUI(Clone)", GameWorld.Screen("GuiOverlayParent").name);
         GameWorld.Tap("StoryButton");
