@@ -46,4 +46,34 @@ public class SaveTests
             GameSaveManager.GetInstance().Awake();
         }
     }
+
+    [Fact]
+    public void TheEraseDialogsYesMakesANewGameKeepingTheLockAndNoOnlyCloses()
+    {
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameManager.SetOverlayGameScreen(GameScreenEnum.Options);
+        EngineHost.RunSeconds(1f);
+        GameSaveManager.IncrementGameLoseCount();
+        GameSaveManager.SetFullScreen(false);
+        AudioManager.Muted = true;
+
+        GameWorld.Tap("DeleteGameButton");
+        GameWorld.Tap("DeleteNoButton");
+        Assert.Null(GameObject.Find("DeleteSaveGameDialog(Clone)"));
+        Assert.True(GameSaveManager.GetGameLoseCount() > 0);
+
+        Assert.NotNull(GameObject.Find("Editor"));
+        GameWorld.Tap("DeleteGameButton");
+        GameWorld.Tap("DeleteYesButton");
+        Assert.Null(GameObject.Find("DeleteSaveGameDialog(Clone)"));
+        Assert.Equal(0, GameSaveManager.GetGameLoseCount());
+        Assert.False(GameSaveManager.IsSavedWithFullScreen());
+        Assert.False(AudioManager.Muted);
+        Assert.Null(GameObject.Find("Editor"));
+
+        GameSaveManager.GetInstance().Awake();
+        Assert.Equal(0, GameSaveManager.GetGameLoseCount());
+        GameSaveManager.SetFullScreen(true);
+        GameManager.RemoveOverlayGameScreens();
+    }
 }
