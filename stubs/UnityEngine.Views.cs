@@ -153,7 +153,7 @@ namespace UnityEngine
     {
         private sealed class Assignment
         {
-            internal Component target;
+            internal object target;
             internal MemberInfo member;
             internal string value;
             internal int line;
@@ -296,17 +296,32 @@ namespace UnityEngine
                     throw Fail(file, line, "expected field=value, got '" + pair + "'");
                 }
                 string memberName = pair.Substring(0, at).Trim();
-                MemberInfo member = type.GetField(memberName, BindingFlags.Public | BindingFlags.Instance);
+                // a field of a serializable class the script holds: "param.field=value"
+                object target = component;
+                Type targetType = type;
+                int dot = memberName.IndexOf('.');
+                if (dot > 0)
+                {
+                    FieldInfo outer = type.GetField(memberName.Substring(0, dot), BindingFlags.Public | BindingFlags.Instance);
+                    target = outer == null ? null : outer.GetValue(component);
+                    if (target == null)
+                    {
+                        throw Fail(file, line, "unknown field '" + memberName + "' on " + type.Name);
+                    }
+                    targetType = target.GetType();
+                    memberName = memberName.Substring(dot + 1);
+                }
+                MemberInfo member = targetType.GetField(memberName, BindingFlags.Public | BindingFlags.Instance);
                 if (member == null || ((FieldInfo)member).IsInitOnly || ((FieldInfo)member).IsLiteral)
                 {
-                    PropertyInfo p = type.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+                    PropertyInfo p = targetType.GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
                     member = p != null && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0 ? p : null;
                 }
                 if (member == null)
                 {
                     throw Fail(file, line, "unknown field '" + memberName + "' on " + type.Name);
                 }
-                assignments.Add(new Assignment { target = component, member = member, value = pair.Substring(at + 1), line = line });
+                assignments.Add(new Assignment { target = target, member = member, value = pair.Substring(at + 1), line = line });
             }
         }
 
