@@ -153,4 +153,146 @@ public class StickerTests
         Assert.Equal(GameScreenEnum.StickerBook, GameManager.CurrentGameScreen);
         Assert.Equal(6, GameSaveManager.WhatStickersAreUnlocked().Count);
     }
+
+    [Fact]
+    public void TheBookListsFiveOwnedStickersScrollsAndRebuildsThePage()
+    {
+        OpenBook(8, 1);
+        Transform sticker1 = Sticker(1).transform;
+        Assert.Equal(Page, sticker1.parent);
+        Near(new Vector3(-400, 250, -1), sticker1.localPosition);
+        Near(new Vector3(90, 80, 1), sticker1.localScale);
+        Assert.True(Quaternion.identity == sticker1.localRotation);
+        Near(Local("Sticker_0"), Sticker(2).transform.localPosition);
+        for (int n = 2; n <= 6; n++)
+        {
+            Assert.NotNull(Sticker(n));
+        }
+        Assert.Null(Sticker(7));
+        Assert.Equal(-9f, Local("IndexUp").z);
+
+        GameWorld.Tap("IndexUp");
+        Assert.Null(Sticker(2));
+        Near(Local("Sticker_4"), Sticker(7).transform.localPosition);
+        GameWorld.Tap("IndexDown");
+        GameWorld.Tap("IndexDown");
+        Near(Local("Sticker_0"), Sticker(8).transform.localPosition);
+
+        OpenBook(5, 0);
+        Assert.Equal(999f, Local("IndexUp").z);
+    }
+
+    [Fact]
+    public void StickersAreDraggedOntoThePageRotatedScaledMovedAndErasedAndEachEditIsSaved()
+    {
+        OpenBook(3, 0);
+        Program.Drag("sticker01(Clone)", -400, -100);
+        Transform s = Sticker(1).transform;
+        Assert.Equal(Page, s.parent);
+        Assert.Equal(100f / 2.2f * 2f, s.localScale.x, 3);
+        Assert.Equal(new[] { StickerEnum.Sticker01 }, GameSaveManager.WhatStickersAreCurrentlyOnEditorField());
+        Near(Local("Sticker_0"), Sticker(2).transform.localPosition);
+
+        GameWorld.Tap("RotateButton");
+        Program.Drag("sticker01(Clone)", 3, 0);
+        Assert.Equal(6f, s.localRotation.eulerAngles.z, 3);
+        Assert.Equal(s.localRotation.z, GameSaveManager.WhatAreEditorStickersRotations()[0][2]);
+
+        GameWorld.Tap("ScaleButton");
+        Vector3 before = s.localScale;
+        Program.Drag("sticker01(Clone)", 3, 0);
+        Near(before + new Vector3(6, 6, 0), s.localScale);
+        GameWorld.Tap("ScaleButton");
+        Assert.Equal(StickerEditorModeEnum.ScaleHorizontal, StickerEditor.CurrentMode);
+        Program.Drag("sticker01(Clone)", 3, 0);
+        Near(before + new Vector3(12, 6, 0), s.localScale);
+        Assert.Equal(s.localScale.x, GameSaveManager.WhatAreEditorStickersScales()[0][0]);
+        GameWorld.Tap("ScaleButton");
+        GameWorld.Tap("ScaleButton");
+        Assert.Equal(StickerEditorModeEnum.ScaleUniform, StickerEditor.CurrentMode);
+        Assert.Equal("ScaleSelected", GameObject.Find("ScaleButton").GetComponent<PackedSprite>().GetCurAnim().name);
+
+        GameWorld.Tap("MoveButton");
+        Vector3 at = s.localPosition;
+        Program.Drag("sticker01(Clone)", 100, 50);
+        Near(at + new Vector3(100, 50, 0), s.localPosition);
+        Assert.Equal(s.localPosition.x, GameSaveManager.WhatAreEditorStickersPositions()[0][0]);
+
+        GameWorld.Tap("EraseButton");
+        GameWorld.Tap("sticker01(Clone)");
+        Assert.Equal(GameObject.Find("EditorPanel").transform, s.parent);
+        Assert.True(Quaternion.identity == s.localRotation);
+        Assert.Equal(100f / 2.2f, s.localScale.x, 3);
+        Assert.Empty(GameSaveManager.WhatStickersAreCurrentlyOnEditorField());
+    }
+
+    [Fact]
+    public void ADraggedStickerComesInFrontOfTheOneItCrosses()
+    {
+        OpenBook(2, 2);
+        Program.Drag("sticker01(Clone)", 150, 0);
+        Assert.True(Sticker(1).transform.localPosition.z < Sticker(2).transform.localPosition.z);
+    }
+
+    [Fact]
+    public void AReleaseOnTheBlockerDeselectsAndThePageHoldsTwenty()
+    {
+        OpenBook(21, 20);
+        GameWorld.Tap("RotateButton");
+        Program.Drag("sticker01(Clone)", 60, -60);
+        Assert.Empty(StickerEditor.selectedStickers);
+        GameWorld.Tap("MoveButton");
+
+        Vector3 slot = Sticker(21).transform.localPosition;
+        Program.Drag("sticker21(Clone)", -300, -300);
+        Assert.Equal(GameObject.Find("EditorPanel").transform, Sticker(21).transform.parent);
+        Near(slot, Sticker(21).transform.localPosition);
+        Assert.Equal(20, Page.childCount);
+    }
+
+    [Fact]
+    public void LeavingSavesThePageWhichIsTheSameWhenOpenedAgain()
+    {
+        OpenBook(3, 1);
+        EditorPanelInputProcessor panel = GameObject.Find("ExpandButton").GetComponent<EditorPanelInputProcessor>();
+        Assert.True(panel.PanelIsOpen);
+        Assert.Equal(362f, GameObject.Find("EditorPanel").transform.position.x, 3);
+        GameWorld.Tap("ExpandButton");
+        Assert.Equal(462f, GameObject.Find("EditorPanel").transform.position.x, 3);
+        GameWorld.Tap("ExpandButton");
+        Assert.True(panel.PanelIsOpen);
+
+        Program.Drag("sticker02(Clone)", -500, -200);
+        GameWorld.Tap("RotateButton");
+        Program.Drag("sticker02(Clone)", 3, 0);
+        Transform[] before = { Sticker(1).transform, Sticker(2).transform };
+        Vector3[] pos = { before[0].localPosition, before[1].localPosition };
+        Vector3[] scale = { before[0].localScale, before[1].localScale };
+        Quaternion[] rot = { before[0].localRotation, before[1].localRotation };
+
+        GameWorld.Tap("OptionsMenu");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.MainMenu, GameManager.CurrentGameScreen);
+        GameWorld.Tap("Editor");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(2, Page.childCount);
+        for (int i = 0; i < 2; i++)
+        {
+            Transform t = Sticker(i + 1).transform;
+            Assert.Equal(Page, t.parent);
+            Near(pos[i], t.localPosition);
+            Near(scale[i], t.localScale);
+            Assert.True(rot[i] == t.localRotation);
+        }
+
+        ToPickScreen(31);
+        GameWorld.Tap("sticker32(Clone)");
+        GameWorld.Tap("sticker33(Clone)");
+        GameWorld.Tap("Stickerbook");
+        EngineHost.RunSeconds(4f);
+        Assert.NotNull(Sticker(33));
+        GameWorld.Tap("OptionsMenu");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(Globals.GetProperLevelSelectScreen(), GameManager.CurrentGameScreen);
+    }
 }

@@ -260,15 +260,15 @@ public class StickerEditor : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Brings the selected sticker in front of _sticker by swapping depth: a negative z is raised
-	/// by zOrderResolver, otherwise it takes the top layer, and _sticker is pushed back.
+	/// Brings the selected sticker in front of _sticker by swapping depth: it takes zOrderResolver
+	/// nearer than a negative z, otherwise the top layer, and _sticker is pushed back.
 	/// </summary>
 	public static void UpdateLayer(GameObject _sticker)
 	{
 		Vector3 returnValue = _sticker.transform.localPosition;
 		
 		if(returnValue.z < 0)
-			returnValue.z += zOrderResolver;	
+			returnValue.z -= zOrderResolver;	
 		else
 			returnValue.z = -numberOfLayers;
 		
@@ -364,7 +364,7 @@ public class StickerEditor : MonoBehaviour {
 		// Restores panel scale and moves the sticker back under EditorPanel inactive;
 		// RepopulateList decides whether it becomes visible.
 		_sticker.transform.localScale 		= GetStickerOriginalSize(_sticker)/2.2f;        
-		_sticker.transform.localRotation 	= new Quaternion(0, 0, 0, 0);
+		_sticker.transform.localRotation 	= Quaternion.identity;
 		_sticker.transform.parent 			= GameObject.Find ("EditorPanel").transform;
 		_sticker.active 					= false;
 		
