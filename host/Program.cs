@@ -132,6 +132,10 @@ public static class Program
         }
         TextMesh text = t.GetComponent<TextMesh>();
         string squashed = t.localScale.x == 0f || t.localScale.y == 0f ? "  (squashed)" : string.Empty;
+        if (depth == 1)
+        {
+            squashed += string.Format(CultureInfo.InvariantCulture, "  at {0:0},{1:0}", t.position.x, t.position.y);
+        }
         Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty) + squashed);
         foreach (Transform child in t)
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -75,5 +76,74 @@ public class SaveTests
         Assert.Equal(0, GameSaveManager.GetGameLoseCount());
         GameSaveManager.SetFullScreen(true);
         GameManager.RemoveOverlayGameScreens();
+    }
+
+    private static Dictionary<string, Vector2> TilePlaces()
+    {
+        Dictionary<string, Vector2> places = new Dictionary<string, Vector2>();
+        foreach (Transform t in GameObject.Find("PuzzleParent").transform)
+        {
+            places[t.name] = t.GetComponent<GameTileInputProcessor>().gameTile.CurrentIndex;
+        }
+        return places;
+    }
+
+    /// <summary>Drags a tile that stands beside the empty cell into it.</summary>
+    private static void SlideIntoTheGap()
+    {
+        Dictionary<string, Vector2> places = TilePlaces();
+        for (int cell = 0; cell < 16; cell++)
+        {
+            Vector2 gap = new Vector2(cell % 4, cell / 4);
+            if (!places.ContainsValue(gap))
+            {
+                foreach (KeyValuePair<string, Vector2> tile in places)
+                {
+                    Vector2 step = gap - tile.Value;
+                    if (Mathf.Abs(step.x) + Mathf.Abs(step.y) == 1f)
+                    {
+                        Program.Drag(tile.Key, step.x * 36f, step.y * 36f);
+                        return;
+                    }
+                }
+            }
+        }
+    }
+
+    [Fact]
+    public void APuzzleQuitMidwayComesBackWithItsLevelModeScoreTimeAndTiles()
+    {
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { 1, false, GamePuzzleModeEnum.Classic });
+        EngineHost.RunSeconds(7f);
+        SlideIntoTheGap();
+        EngineHost.RunSeconds(3f);
+        int score = Puzzle.GameScore;
+        float time = Puzzle.GetPuzzleTime();
+        Dictionary<string, Vector2> places = TilePlaces();
+        Assert.Equal(1, score);
+
+        Application.Quit();
+        EngineHost.QuitRequested = false;
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameSaveManager.GetInstance().Awake();
+        Assert.True(GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Classic));
+        Assert.Equal(1, GameSaveManager.WhatIsSavedPuzzlesLevel(GamePuzzleModeEnum.Classic));
+
+        GameWorld.Tap("StoryButton");
+        EngineHost.RunSeconds(4f);
+        GameWorld.Tap("Level_1");
+        GameWorld.Tap("ClassicPlayButton");
+        EngineHost.RunSeconds(7f);
+        Assert.Equal(GameScreenEnum.Puzzle, GameManager.CurrentGameScreen);
+        Assert.Equal(1, Puzzle.CurrentLevel);
+        Assert.Equal(GamePuzzleModeEnum.Classic, Puzzle.PuzzleMode);
+        Assert.Equal(score, Puzzle.GameScore);
+        Assert.Equal(places, TilePlaces());
+        Assert.False(GameSaveManager.IsTherePuzzleDataSaved(GamePuzzleModeEnum.Classic));
+
+        SlideIntoTheGap();
+        Assert.True(Puzzle.GetPuzzleTime() >= time);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
     }
 }

@@ -372,7 +372,13 @@ using UnityEngine;
             return;
         }
         curGameLevel = _desiredLevel;
-        curPuzzle = new Puzzle(_desiredLevel, curGameMode);
+        if (savedPuzzleData) {
+            // The saved puzzle is built once; from then on it is the puzzle in play.
+            curPuzzle = new Puzzle(GameSaveManager.SavedPuzzleData);
+            GameSaveManager.ClearPuzzleData();
+        } else {
+            curPuzzle = new Puzzle(_desiredLevel, curGameMode);
+        }
 
         // Load appropriate music
         PuzzleGuiScript.PlayPuzzleMusic(curGameLevel);

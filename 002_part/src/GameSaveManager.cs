@@ -561,6 +561,10 @@ public class GameSaveManager : MonoBehaviour
 		{
 			// Load saved data or initialize.
         	savedGameData = (GameData) DataSerializer.Load("GameData");
+			if (savedGameData != null && savedGameData.doesSavePuzzleDataExist)
+			{
+				savedPuzzleData = (PuzzleData) DataSerializer.Load("PuzzleData");
+			}
 		}
 	
         // This covers both a web build with no saved data and a file load that returned null.
@@ -1179,6 +1183,16 @@ public class GameSaveManager : MonoBehaviour
 	
     private static void SavePuzzleData()
     {
+        savedPuzzleData = new PuzzleData(GameManager.CurPuzzle);
+        if (savedPuzzleData.PuzzleMode == GamePuzzleModeEnum.Classic)
+        {
+            savedGameData.savedClassicLevel = savedPuzzleData.LevelNumber;
+        }
+        else
+        {
+            savedGameData.savedStoryLevel = savedPuzzleData.LevelNumber;
+        }
+        DataSerializer.Save(savedPuzzleData, "PuzzleData");
     }
     
     public static void ClearPuzzleData()

@@ -520,6 +520,8 @@ public class Puzzle
         {
             gameTimer.StartTimer();
             gameTimer.StartATime(puzzleTimerIndex);
+            // A puzzle built from saved data goes on from the time it had.
+            gameTimer.AlterATime(puzzleTimerIndex, savedGameTime);
         }
     }
     
