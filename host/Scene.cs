@@ -62,6 +62,7 @@ public static class Scene
         facebook.messageCaption = PostString("Facebook_Message_Caption");
         facebook.messageDescription = PostString("Facebook_Message_Description");
         facebook.messagePictureURL = PostString("Facebook_Message_PictureURL");
+        launch.AddComponent<FacebookCallbacks>();
         launch.AddComponent<GameLaunchManager>();
     }
 

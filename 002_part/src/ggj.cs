@@ -545,9 +545,12 @@ public class CameraButtonInputProcessor : MonoBehaviour {
 	
 	public void textureLoadFailed( string error )
 	{
-		// Reports the failure, then unblocks input after a one second delay.
+		// Reports the failure, brings the GUI back as textureLoaded does, then unblocks input after a
+		// one second delay.
 		EtceteraBinding.showAlertWithTitleMessageAndButton(LocalizationManager.GetLocalizedString("GUI_EditorCamera_TextureError_Title") , error, LocalizationManager.GetLocalizedString("OK"));
 		Debug.Log("textureLoadFailed: " + error );
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+			CustomToggleGUIVisibility(true);
 		StartCoroutine(LoadingOff());
 	}
 	
