@@ -92,16 +92,24 @@ namespace UnityEngine
             EngineHost.QuitRequested = true;
         }
 
-        // Nothing is rendered, so the screenshot is a blank 1x1 PNG.
+        // Nothing is rendered, so the screenshot is a blank 1x1 PNG. A path that cannot be written
+        // gives no file and an error in the log, as in the engine; nothing is thrown.
         public static void CaptureScreenshot(string filename)
         {
-            string path = Path.GetFullPath(filename);
-            string dir = Path.GetDirectoryName(path);
-            if (!string.IsNullOrEmpty(dir))
+            try
             {
-                Directory.CreateDirectory(dir);
+                string path = Path.GetFullPath(filename);
+                string dir = Path.GetDirectoryName(path);
+                if (!string.IsNullOrEmpty(dir))
+                {
+                    Directory.CreateDirectory(dir);
+                }
+                File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="));
             }
-            File.WriteAllBytes(path, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="));
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException)
+            {
+                Debug.LogError("CaptureScreenshot could not write " + filename + ": " + e.Message);
+            }
         }
     }
 

@@ -184,8 +184,14 @@ public class ShareTests
             OpenOptions(platform);
             float panelZ = PanelZ();
             string path = Path.Combine(folder, "saved", "page.png");
+            string unwritable = Path.Combine(Picture("photo.png", true), "page.png");
             GameWorld.Tap("SaveImage");
             Assert.Equal(FileBrowser.WindowKind.Save, FileBrowser.Open.windowKind);
+            FileBrowser.Open.Answer(unwritable);
+            EngineHost.RunSeconds(1f);
+            Assert.False(File.Exists(unwritable));
+            Assert.Equal(panelZ, PanelZ());
+            GameWorld.Tap("SaveImage");
             FileBrowser.Open.Answer(path);
             EngineHost.RunSeconds(1f);
             Assert.True(File.Exists(path));
@@ -277,9 +283,9 @@ public class ShareTests
                 Application.platform = refusing;
                 GameWorld.Tap("UnlockGameButton");
                 Assert.True(GameSaveManager.IsGameLocked());
+                Application.platform = platform;
                 GameWorld.Tap("Level_1");
                 Assert.True(GameObject.Find("LevelSelectBackground").GetComponent<LevelSelectInformation>().PanelIsOpen);
-                Application.platform = platform;
             }
 
             GameWorld.GoTo(GameScreenEnum.LockedLevelSelect);
