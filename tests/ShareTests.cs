@@ -124,6 +124,7 @@ public class ShareTests
         RuntimePlatform platform = Application.platform;
         try
         {
+            LoadSave(false);
             OpenOptions(RuntimePlatform.IPhonePlayer);
             float panelZ = PanelZ();
             foreach (string answer in new[] { "cancel", Picture("bad.png", false), Picture("photo.png", true) })
