@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,10 @@ public class GameWorld
         string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
+        // The game service keeps the platform it first sees: an iPhone, so the tests see what reaches it.
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        RuntimeHelpers.RunClassConstructor(typeof(OpenFeintGameLogicManager).TypeHandle);
+        Application.platform = RuntimePlatform.WindowsPlayer;
         Scene.Boot();
         ScreenAfterBoot = GameManager.CurrentGameScreen;
         GuiAfterBoot = Screen("GuiParent").name;

@@ -329,7 +329,7 @@ public class ShareTests
     }
 
     [Fact]
-    public void TheGameServiceButtonShowsOnlyOnTheDevices()
+    public void TheGameServiceTakesAchievementsByIdAndItsButtonShowsOnlyOnTheDevices()
     {
         RuntimePlatform platform = Application.platform;
         try
@@ -338,7 +338,15 @@ public class ShareTests
             Assert.Null(GameObject.Find("OpenFeintButton"));
             Application.platform = RuntimePlatform.IPhonePlayer;
             GameWorld.GoTo(GameScreenEnum.MainMenu);
-            Assert.NotNull(GameObject.Find("OpenFeintButton"));
+            int launches = OpenFeint.DashboardLaunches;
+            GameWorld.Tap("OpenFeintButton");
+            Assert.Equal(launches + 1, OpenFeint.DashboardLaunches);
+
+            GameWorld.Tap("StoryButton");
+            EngineHost.RunSeconds(4f);
+            OpenFeint.UnlockedAchievements.Clear();
+            GameWorld.Tap("Level_1");
+            Assert.Equal(new long[] { 1398382L }, OpenFeint.UnlockedAchievements);
         }
         finally
         {
