@@ -42,6 +42,24 @@ public class GameWorld
         Program.Tap(name);
     }
 
+    // Loads a save with the game locked or not, through the web player's PlayerPrefs load.
+    public static void LoadSave(bool _locked)
+    {
+        RuntimePlatform platform = Application.platform;
+        try
+        {
+            Application.platform = RuntimePlatform.WindowsWebPlayer;
+            PlayerPrefs.SetString("Game Save Data", "Exists On This Machine");
+            PlayerPrefs.SetInt("isGameLocked", _locked ? 1 : 0);
+            GameSaveManager.GetInstance().Awake();
+            GameSaveManager.CleanGameSaveData();
+        }
+        finally
+        {
+            Application.platform = platform;
+        }
+    }
+
     public static GameObject Screen(string parent)
     {
         Transform stage = GameObject.Find(parent).transform;

@@ -16,24 +16,6 @@ public class LevelSelectTests
         }
     }
 
-    // Loads a save with the game locked or not, through the web player's PlayerPrefs load.
-    static void LoadSave(bool _locked)
-    {
-        RuntimePlatform platform = Application.platform;
-        try
-        {
-            Application.platform = RuntimePlatform.WindowsWebPlayer;
-            PlayerPrefs.SetString("Game Save Data", "Exists On This Machine");
-            PlayerPrefs.SetInt("isGameLocked", _locked ? 1 : 0);
-            GameSaveManager.GetInstance().Awake();
-            GameSaveManager.CleanGameSaveData();
-        }
-        finally
-        {
-            Application.platform = platform;
-        }
-    }
-
     static LevelSelectInformation Info()
     {
         return GameObject.Find("LevelSelectBackground").GetComponent<LevelSelectInformation>();
@@ -127,7 +109,7 @@ public class LevelSelectTests
         RuntimePlatform platform = Application.platform;
         try
         {
-            LoadSave(true);
+            GameWorld.LoadSave(true);
             Save(2, false);
             LevelSelectNagScreenManager.CanShowPopup = true;
             GameWorld.GoTo(GameScreenEnum.MainMenu);
@@ -146,7 +128,7 @@ public class LevelSelectTests
         finally
         {
             Application.platform = platform;
-            LoadSave(false);
+            GameWorld.LoadSave(false);
         }
     }
 
@@ -155,7 +137,7 @@ public class LevelSelectTests
     {
         try
         {
-            LoadSave(true);
+            GameWorld.LoadSave(true);
             Save(2, false);
             LevelSelectNagScreenManager.CanShowPopup = false;
             GameWorld.GoTo(GameScreenEnum.LockedLevelSelect);
@@ -186,7 +168,7 @@ public class LevelSelectTests
         finally
         {
             LevelSelectNagScreenManager.CanShowPopup = false;
-            LoadSave(false);
+            GameWorld.LoadSave(false);
         }
     }
 

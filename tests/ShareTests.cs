@@ -55,24 +55,6 @@ public class ShareTests
         return printed.ToString();
     }
 
-    // Loads a save with the game locked or not, through the web player's PlayerPrefs load.
-    static void LoadSave(bool _locked)
-    {
-        RuntimePlatform platform = Application.platform;
-        try
-        {
-            Application.platform = RuntimePlatform.WindowsWebPlayer;
-            PlayerPrefs.SetString("Game Save Data", "Exists On This Machine");
-            PlayerPrefs.SetInt("isGameLocked", _locked ? 1 : 0);
-            GameSaveManager.GetInstance().Awake();
-            GameSaveManager.CleanGameSaveData();
-        }
-        finally
-        {
-            Application.platform = platform;
-        }
-    }
-
     [Fact]
     public void TheCameraButtonClosesTheStickerPanelAndShowsTheOptionsUntilBack()
     {
@@ -124,7 +106,7 @@ public class ShareTests
         RuntimePlatform platform = Application.platform;
         try
         {
-            LoadSave(false);
+            GameWorld.LoadSave(false);
             OpenOptions(RuntimePlatform.IPhonePlayer);
             float panelZ = PanelZ();
             foreach (string answer in new[] { "cancel", Picture("bad.png", false), Picture("photo.png", true) })
@@ -158,7 +140,7 @@ public class ShareTests
         RuntimePlatform platform = Application.platform;
         try
         {
-            LoadSave(true);
+            GameWorld.LoadSave(true);
             OpenOptions(RuntimePlatform.IPhonePlayer);
             GameWorld.Tap("TakePhoto");
             EngineHost.RunSeconds(1f);
@@ -172,7 +154,7 @@ public class ShareTests
         finally
         {
             Application.platform = platform;
-            LoadSave(false);
+            GameWorld.LoadSave(false);
         }
     }
 
@@ -277,7 +259,7 @@ public class ShareTests
         RuntimePlatform platform = Application.platform;
         try
         {
-            LoadSave(true);
+            GameWorld.LoadSave(true);
             foreach (RuntimePlatform refusing in new[] { platform, RuntimePlatform.IPhonePlayer })
             {
                 GameWorld.GoTo(GameScreenEnum.LockedLevelSelect);
@@ -303,7 +285,7 @@ public class ShareTests
         {
             StoreKit.NextPurchaseSucceeds = false;
             Application.platform = platform;
-            LoadSave(false);
+            GameWorld.LoadSave(false);
         }
     }
 
