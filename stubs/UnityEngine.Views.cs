@@ -495,6 +495,23 @@ namespace UnityEngine
             {
                 return ctor.Invoke(new object[] { value });
             }
+            // a serializable class as member:value pairs separated by spaces, such as an element of
+            // an array of them: [left:Milk right:Ginger, left:Milk right:Milk]
+            if (type.IsClass && type.IsSerializable && v.IndexOf(':') > 0)
+            {
+                object o = Activator.CreateInstance(type, true);
+                foreach (string part in v.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    int colon = part.IndexOf(':');
+                    FieldInfo f = colon > 0 ? type.GetField(part.Substring(0, colon), BindingFlags.Public | BindingFlags.Instance) : null;
+                    if (f == null)
+                    {
+                        throw new FormatException("expected member:value of " + type.Name + ", got '" + part + "'");
+                    }
+                    f.SetValue(o, Convert(part.Substring(colon + 1), f.FieldType, root));
+                }
+                return o;
+            }
             throw new FormatException("can't read a " + type.Name + " from '" + value + "'");
         }
 
