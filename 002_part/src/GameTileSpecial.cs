@@ -479,6 +479,7 @@ public class GameTileSpecial : GameTileBase
 				
 			case SpecialTileEnum.Milk:
 				returnList.Add(SpecialTileEnum.Milk);
+				returnList.Add(SpecialTileEnum.Ginger);
 				break;
 			
 			case SpecialTileEnum.SmileySun:

@@ -6,17 +6,16 @@ using UnityEngine;
 /// </summary>
 public class TrapDoorManager{
 	/// <summary>
-	/// Static initializers run once, on first use of the class, so the anchor position and the
-	/// level arrays below are read for the level current at that moment and are not refreshed by
-	/// later constructions.
+	/// The anchor position and the level arrays below are read by each construction, for the
+	/// level being played.
 	/// </summary>
-	static readonly Vector3 trapDoorPosition = GameObject.Find("TrapdoorLocation").transform.localPosition;
+	static Vector3 trapDoorPosition;
 	
 	/// <summary>
 	/// Each entry is (side, position along that side): x selects left/right/bottom/top in the
 	/// placement switch, y is the grid index along the side.
 	/// </summary>
-	static Vector2[] trapDoors = (Vector2[])DesignConfigValues.levelConfigValuesDictionary[ "TrapdoorLocations" + Puzzle.CurrentLevelAsString ];
+	static Vector2[] trapDoors;
 	static private bool[] _doorOpen;
 	static private GameObject[] _trapDoorSprites;
 	static private Vector2 gridSize;
@@ -25,7 +24,7 @@ public class TrapDoorManager{
 	/// Indexes into trapDoors giving the order doors open in; it wraps back to the start after its
 	/// last entry.
 	/// </summary>
-	static int[] trapDoorOpenOrder = (int[])DesignConfigValues.levelConfigValuesDictionary[ "TrapDoorOpenOrder" + Puzzle.CurrentLevelAsString ];
+	static int[] trapDoorOpenOrder;
 	static int openDoorIndex;
 	
 	const int PLAY_MODE = 0;
@@ -37,6 +36,9 @@ public class TrapDoorManager{
 	
 	
 	public TrapDoorManager(){
+		trapDoorPosition = GameObject.Find("TrapdoorLocation").transform.localPosition;
+		trapDoors = (Vector2[])DesignConfigValues.levelConfigValuesDictionary[ "TrapdoorLocations" + Puzzle.CurrentLevelAsString ];
+		trapDoorOpenOrder = (int[])DesignConfigValues.levelConfigValuesDictionary[ "TrapDoorOpenOrder" + Puzzle.CurrentLevelAsString ];
 
 		_doorOpen = new bool[trapDoors.Length];
 		gridSize = Puzzle.PlayField.GridSize;
