@@ -131,12 +131,12 @@ public static class Program
             return;
         }
         TextMesh text = t.GetComponent<TextMesh>();
-        string squashed = t.localScale.x == 0f || t.localScale.y == 0f ? "  (squashed)" : string.Empty;
+        string notes = t.localScale.x == 0f || t.localScale.y == 0f ? "  (squashed)" : string.Empty;
         if (depth == 1)
         {
-            squashed += string.Format(CultureInfo.InvariantCulture, "  at {0:0},{1:0}", t.position.x, t.position.y);
+            notes += string.Format(CultureInfo.InvariantCulture, "  at {0:0},{1:0}", t.position.x, t.position.y);
         }
-        Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty) + squashed);
+        Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty) + notes);
         foreach (Transform child in t)
         {
             Print(child, depth + 1);
