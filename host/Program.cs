@@ -9,9 +9,8 @@ public static class Program
 {
     private static readonly string[] stageParents = { "GuiParent", "PuzzleParent", "GuiOverlayParent", "LoadScreenParent" };
 
-    public static int Main(string[] args)
+    public static int Main()
     {
-        Debug.isDebugBuild = Array.IndexOf(args, "--debug") >= 0;
         Scene.Boot();
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)

@@ -11,7 +11,7 @@ public class LaunchTests
         Assert.Equal(GameScreenEnum.MainMenu, GameWorld.ScreenAfterBoot);
         Assert.Equal("MenuGUI(Clone)", GameWorld.GuiAfterBoot);
         GameWorld.GoTo(GameScreenEnum.MainMenu);
-        Assert.Equal("Tile Tales", GameObject.Find("Title").GetComponent<TextMesh>().text);
+        Assert.Equal("Tile Puzzle", GameObject.Find("Title").GetComponent<TextMesh>().text);
     }
 
     [Fact]

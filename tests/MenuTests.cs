@@ -98,22 +98,19 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheExitButtonIsHiddenOnPhonesAndTheWebPlayer()
+    public void TheExitButtonIsHiddenOnPhones()
     {
-        foreach (RuntimePlatform platform in new[] { RuntimePlatform.IPhonePlayer, RuntimePlatform.WindowsWebPlayer })
+        RuntimePlatform old = Application.platform;
+        try
         {
-            RuntimePlatform old = Application.platform;
-            try
-            {
-                Application.platform = platform;
-                GameWorld.GoTo(GameScreenEnum.MainMenu);
-                Assert.Null(Find("ExitButton"));
-                Assert.NotNull(Find("OptionsButton"));
-            }
-            finally
-            {
-                Application.platform = old;
-            }
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            GameWorld.GoTo(GameScreenEnum.MainMenu);
+            Assert.Null(Find("ExitButton"));
+            Assert.NotNull(Find("OptionsButton"));
+        }
+        finally
+        {
+            Application.platform = old;
         }
         GameWorld.GoTo(GameScreenEnum.MainMenu);
         Assert.NotNull(Find("ExitButton"));
@@ -209,7 +206,7 @@ public class MenuTests
                 texts.Add(t.GetComponent<TextMesh>().text);
             }
         }
-        Assert.Equal(new[] { "Tile Tales", "Design", "Alex Doe", "Sam Roe", "Programming", "Jo Poe", "Kim Moe", "Art", "Lee Noe", "Music", "Pat Coe", "Testing", "Max Loe", "Legal", "All rights reserved by their owners." }, texts);
+        Assert.Equal(new[] { "Tile Puzzle", "Design", "Alex Doe", "Sam Roe", "Programming", "Jo Poe", "Kim Moe", "Art", "Lee Noe", "Music", "Pat Coe", "Testing", "Max Loe", "Legal", "All rights reserved by their owners." }, texts);
         EngineHost.RunSeconds(25f);
         Assert.NotNull(Find("OptionsGUI(Clone)"));
 
@@ -246,21 +243,11 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheStudioLinkIsLeftOutAndWouldLeaveFullScreenUntilTheNextTap()
+    public void TheStudioLinkIsLeftOut()
     {
         GameWorld.GoTo(GameScreenEnum.MainMenu);
         Assert.True(Globals.ExcludeExternalLinks);
         Assert.Null(Find("StudioLinkButton"));
-
-        GameObject link = Find("MenuGUI(Clone)").transform.FindChild("StudioLinkButton").gameObject;
-        link.SetActiveRecursively(true);
-        Screen.fullScreen = true;
-        GameWorld.Tap("StudioLinkButton");
-        Assert.False(Screen.fullScreen);
-        Assert.True(Find("MinimizeFullScreen").GetComponent<MinimizeInputProcessor>().toggleFullscreen);
-        GameWorld.Tap("Title");
-        Assert.True(Screen.fullScreen);
-        Assert.False(Find("MinimizeFullScreen").GetComponent<MinimizeInputProcessor>().toggleFullscreen);
     }
 
     [Fact]

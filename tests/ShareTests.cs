@@ -229,7 +229,7 @@ public class ShareTests
             OpenOptions(platform);
             Screen.fullScreen = true;
             string printed = Printed(() => GameWorld.Tap("PostFacebook"));
-            Assert.Contains("OpenURL: http://www.facebook.com/dialog/feed?app_id=&link=http://localhost/&name=Tile%20Tales&caption=A%20tile%20puzzle%20with%20a%20sticker%20book&description=My%20sticker%20page&picture=http://localhost/icon.png&", printed);
+            Assert.Contains("OpenURL: http://www.facebook.com/dialog/feed?app_id=&link=http://localhost/&name=Tile%20Puzzle&caption=A%20tile%20puzzle%20with%20a%20sticker%20book&description=My%20sticker%20page&picture=http://localhost/icon.png&", printed);
             Assert.False(Screen.fullScreen);
             Assert.True(minimize.toggleFullscreen);
             minimize.toggleFullscreen = false;

@@ -21,8 +21,8 @@ public class EndOfLevelStickerLoader : MonoBehaviour
 			int levelMax = Mathf.Max(Puzzle.CurrentLevel, GameSaveManager.DoWeHaveStickersWaiting());
 			GameManager.StickerManager.CreateStickers(levelMax);
 		}
-		// Finishing level 6, the last, unlocks level 6 in both Story and Classic, and every Story level.
-		if (Puzzle.CurrentLevel == 6)
+		// Finishing level 8 unlocks level 6 in both Story and Classic, and every Story level.
+		if (Puzzle.CurrentLevel == 8)
 		{
 			GameSaveManager.NewLevelUnlocked(6, GamePuzzleModeEnum.Story);
 			GameSaveManager.NewLevelUnlocked(6, GamePuzzleModeEnum.Classic);
