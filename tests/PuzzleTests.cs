@@ -140,7 +140,7 @@ public class PuzzleTests
     }
 
     [Fact]
-    public void SolvingTheBoardWinsAndKeepsTheResults()
+    public void SolvingTheBoardWinsKeepsTheResultsAndShowsThem()
     {
         GameSaveManager.CleanGameSaveData();
         Enter(1);
@@ -167,6 +167,23 @@ public class PuzzleTests
         EngineHost.RunSeconds(4f);
         Assert.Equal(GameScreenEnum.PuzzleComplete, GameManager.CurrentGameScreen);
         Assert.Equal(0, GameObject.Find("PuzzleParent").transform.childCount);
+        Assert.Equal(moves.Count.ToString(), GameObject.Find("ScoreValue").GetComponent<TextMesh>().text);
+        Assert.Equal((int)time / 60 + ":" + ((int)time % 60).ToString("00"), GameObject.Find("TimeValue").GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void ClassicHasNoLauncherTrapDoorsOrCloudsAndItsClockWaitsForTheFirstSlide()
+    {
+        Enter(2);
+        Assert.Null(GameObject.Find("Launcher"));
+        Assert.Null(GameObject.Find("TrapdoorLocation"));
+        Assert.Null(GameObject.Find("BorderCloudsPrefab"));
+        EngineHost.RunSeconds(5f);
+        Assert.False(Puzzle.GameTimer.IsActive);
+        int gap = Gap(Board());
+        Slide(new List<int>(Neighbours(gap))[0], gap);
+        Assert.True(Puzzle.GameTimer.IsActive);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
     }
 
     [Fact]

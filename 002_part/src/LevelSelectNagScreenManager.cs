@@ -50,18 +50,11 @@ public class LevelSelectNagScreenManager : MonoBehaviour
         PeldelinGameUnlockPurchaseManager.AttemptGameUnlockPurchase();
     }
 
-    // Points the Purchase button's tween completion back here, as EditorNagScreenManager.ShowPopup does.
-    void JoinPurchaseButton(GameObject _nagDialog)
-    {
-        _nagDialog.transform.FindChild("Purchase").GetComponent<ITweenBuddy>().ChangeITweenParameter("oncompletetarget", gameObject, true);
-    }
-
     public void ShowPopup()
     {
         GameObject sampleInstance = (GameObject)Instantiate(NagDialogPrefab);
         sampleInstance.transform.parent = GameManager.GetGameStageParentObject(GameStageParentObjectEnum.GuiOverlayParentObject).transform;
         sampleInstance.transform.localPosition = Vector3.back * 3.0f;
-        JoinPurchaseButton(sampleInstance);
         sampleInstance.GetComponent<ITweenBuddy>().CallITweenFunction();
     }
 
@@ -70,7 +63,6 @@ public class LevelSelectNagScreenManager : MonoBehaviour
         GameObject sampleInstance = (GameObject)Instantiate(NagDialogPrefab);
         sampleInstance.transform.parent = GameManager.GetGameStageParentObject(GameStageParentObjectEnum.GuiOverlayParentObject).transform;
         sampleInstance.transform.localPosition = Vector3.back * 3.0f;
-        JoinPurchaseButton(sampleInstance);
         sampleInstance.GetComponent<ITweenBuddy>().ChangeITweenParameter("delay", 0.8f);
         sampleInstance.GetComponent<ITweenBuddy>().CallITweenFunction();
     }
