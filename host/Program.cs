@@ -50,6 +50,11 @@ public static class Program
                 Show();
                 break;
             case "file":
+                if (FileBrowser.Open == null)
+                {
+                    Console.WriteLine("no file window is open");
+                    break;
+                }
                 FileBrowser.Open.Answer(words[1] == "cancel" ? null : string.Join(" ", words, 1, words.Length - 1));
                 EngineHost.RunSeconds(0.5f);
                 break;
@@ -57,7 +62,7 @@ public static class Program
                 Application.Quit();
                 break;
             default:
-                Console.WriteLine("commands: tap NAME, drag NAME DX DY, wait SECONDS, show, file PATH|cancel, quit");
+                Console.WriteLine("commands: tap NAME|X,Y, drag NAME|X,Y DX DY, wait SECONDS, show, file PATH|cancel, quit");
                 break;
         }
     }
@@ -89,9 +94,17 @@ public static class Program
         EngineHost.RunSeconds(0.5f);
     }
 
-    /// <summary>The screen point of the named active object that a camera sees, preferring one with a collider.</summary>
+    /// <summary>The screen point of a position as show prints it (X,Y), or of the named active object that a camera sees, preferring one with a collider.</summary>
     public static Vector3 PointOf(string name)
     {
+        string[] xy = name.Split(',');
+        float x, y;
+        if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+        {
+            Camera camera = Camera.main;
+            float pixels = Screen.height / (2f * camera.orthographicSize);
+            return new Vector3((x - camera.transform.position.x) * pixels + Screen.width / 2f, (y - camera.transform.position.y) * pixels + Screen.height / 2f, 0f);
+        }
         Vector3? found = null;
         foreach (GameObject go in EngineHost.SceneObjects)
         {
@@ -130,10 +143,24 @@ public static class Program
             return;
         }
         TextMesh text = t.GetComponent<TextMesh>();
+        PackedSprite sprite = t.GetComponent<PackedSprite>();
         string notes = t.localScale.x == 0f || t.localScale.y == 0f ? "  (squashed)" : string.Empty;
-        if (depth == 1)
+        if (notes.Length == 0 && (t.localScale.x != 1f || t.localScale.y != 1f))
+        {
+            notes += string.Format(CultureInfo.InvariantCulture, "  scale {0:0.##},{1:0.##}", t.localScale.x, t.localScale.y);
+        }
+        if (t.localPosition.x != 0f || t.localPosition.y != 0f)
         {
             notes += string.Format(CultureInfo.InvariantCulture, "  at {0:0},{1:0}", t.position.x, t.position.y);
+        }
+        int turn = (int)Math.Round(t.localRotation.eulerAngles.z) % 360;
+        if (turn != 0)
+        {
+            notes += "  turned " + turn;
+        }
+        if (sprite != null && sprite.GetCurAnim() != null)
+        {
+            notes += "  anim " + sprite.GetCurAnim().name;
         }
         Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty) + notes);
         foreach (Transform child in t)
