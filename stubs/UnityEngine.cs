@@ -381,7 +381,7 @@ namespace UnityEngine
             MethodInfo m = EngineHost.FindMethod(GetType(), methodName, 0);
             if (m == null)
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                Debug.LogError(GetType().Name + " has no method " + methodName + " to run as a coroutine");
                 return null;
             }
             IEnumerator routine = m.Invoke(this, null) as IEnumerator;
@@ -954,7 +954,7 @@ namespace UnityEngine
             }
             if (obj is Transform)
             {
-                Debug.LogError("Destroying the Transform component is not permitted. Destroy the GameObject instead.");
+                Debug.LogError("A Transform can't be destroyed on its own; destroy its object");
                 return;
             }
             pendingDestroy.Add(obj);
@@ -1058,7 +1058,7 @@ namespace UnityEngine
         {
             if (Object.IsNull(original))
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate was given null");
             }
             GameObject sourceRoot = original as GameObject;
             if (sourceRoot == null && original is Component)
@@ -1346,7 +1346,7 @@ namespace UnityEngine
                 MethodInfo m = FindMethod(p.owner.GetType(), p.method, 0);
                 if (m == null)
                 {
-                    Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
+                    Debug.LogError("Invoke: " + p.owner.GetType().Name + " has no method " + p.method);
                     continue;
                 }
                 Call(p.owner, m, null);
@@ -1386,13 +1386,13 @@ namespace UnityEngine
                     }
                     else
                     {
-                        Debug.LogError("Failed to call function " + methodName + " of class " + b.GetType().Name + "\nCalling function " + methodName + " with no parameters but the function requires 1.");
+                        Debug.LogError(b.GetType().Name + "." + methodName + " needs an argument but the message has none");
                     }
                 }
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("Nothing receives the message " + methodName);
             }
         }
 
@@ -1406,7 +1406,7 @@ namespace UnityEngine
             }
             if (owner.owner == null || !owner.owner.activeSelf || owner.isDestroyed)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("No coroutine on " + owner.name + ": its object is inactive or destroyed");
                 return null;
             }
             Coroutine co = new Coroutine();
