@@ -2195,18 +2195,14 @@ namespace UnityEngine
 
     public enum DeviceOrientation
     {
-        Unknown,
         Portrait,
         PortraitUpsideDown,
         LandscapeLeft,
-        LandscapeRight,
-        FaceUp,
-        FaceDown
+        LandscapeRight
     }
 
     public enum KeyCode
     {
-        None,
         Return,
         F,
         LeftAlt,
@@ -2449,11 +2445,8 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGB24,
+        ARGB32
     }
 
     public sealed class Texture2D : Texture
@@ -2526,30 +2519,16 @@ namespace UnityEngine
 
     public enum FontStyle
     {
-        Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
+        Normal
     }
 
     public enum TextAlignment
     {
-        Left,
-        Center,
-        Right
+        Left
     }
 
     public enum TextAnchor
     {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
     }
 
     public sealed class TextMesh : Component
@@ -2589,16 +2568,12 @@ namespace UnityEngine
 
     public enum AudioRolloffMode
     {
-        Logarithmic,
-        Linear,
-        Custom
+        Logarithmic
     }
 
     public enum AudioVelocityUpdateMode
     {
-        Auto,
-        Fixed,
-        Dynamic
+        Auto
     }
 
     public sealed class AudioClip : Object
