@@ -606,7 +606,7 @@ namespace UnityEngine
     {
     }
 
-    // The host's handle on the engine: frames, input, the scene and its reset.
+    // The host's handle on the engine: frames, input and the scene.
     public static class EngineHost
     {
         internal sealed class PendingInvoke
@@ -735,36 +735,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static void Reset()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in objects)
-            {
-                if (!go.isDestroyed && go.transform.parent == null)
-                {
-                    roots.Add(go);
-                }
-            }
-            foreach (GameObject go in roots)
-            {
-                DestroyNow(go);
-            }
-            objects.Clear();
-            behaviours.Clear();
-            coroutines.Clear();
-            invokes.Clear();
-            pendingDestroy.Clear();
-            frame = 0;
-            time = 0f;
-            unscaledTime = 0f;
-            Time.timeScale = 1f;
-            deltaTime = 1f / 60f;
-            mouseHeld = mouseDown = mouseUp = false;
-            nextMousePressed = false;
-            mousePosition = nextMousePosition = Vector3.zero;
-            QuitRequested = false;
         }
 
         internal static IEnumerable<Camera> Cameras()
@@ -2578,7 +2548,7 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; } = 1f;
+        public float length { get; } = 1f;
         public int samples { get { return (int)Math.Round(length * 44100f); } }
     }
 
@@ -2693,7 +2663,6 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public float farClipPlane { get; set; } = 1000f;
 
@@ -2772,7 +2741,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] extensions = { ".prefab", ".txt", ".csv", ".xml", ".bytes", ".mat", ".shader", ".png", ".jpg", ".wav", ".mp3", ".ogg", ".ttf" };
+        private static readonly string[] extensions = { ".prefab", ".txt", ".csv", ".mat", ".shader", ".png", ".wav", ".ttf" };
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         internal static void ClearCache()
@@ -2854,15 +2823,12 @@ namespace UnityEngine
                     asset = new Shader();
                     break;
                 case ".png":
-                case ".jpg":
                     Texture2D texture = new Texture2D();
                     texture.LoadImage(File.ReadAllBytes(file));
                     asset = texture;
                     break;
                 case ".wav":
-                case ".mp3":
-                case ".ogg":
-                    asset = new AudioClip { length = ClipLength(file) };
+                    asset = new AudioClip();
                     break;
                 case ".ttf":
                     asset = new Font();
@@ -2877,33 +2843,6 @@ namespace UnityEngine
             }
             cache[key] = asset;
             return asset;
-        }
-
-        // A WAV file's length comes from its header; anything else (an empty placeholder) lasts a second.
-        private static float ClipLength(string file)
-        {
-            byte[] d = File.ReadAllBytes(file);
-            if (d.Length < 44 || Encoding.ASCII.GetString(d, 0, 4) != "RIFF" || Encoding.ASCII.GetString(d, 8, 4) != "WAVE")
-            {
-                return 1f;
-            }
-            int byteRate = 0;
-            int pos = 12;
-            while (pos + 8 <= d.Length)
-            {
-                string id = Encoding.ASCII.GetString(d, pos, 4);
-                int size = BitConverter.ToInt32(d, pos + 4);
-                if (id == "fmt " && pos + 16 <= d.Length)
-                {
-                    byteRate = BitConverter.ToInt32(d, pos + 16);
-                }
-                else if (id == "data" && byteRate > 0)
-                {
-                    return (float)size / byteRate;
-                }
-                pos += 8 + size + (size & 1);
-            }
-            return 1f;
         }
     }
 
@@ -3011,21 +2950,11 @@ namespace UnityEngine
                     case "pos":
                         go.transform.localPosition = (Vector3)Convert(value, typeof(Vector3), null);
                         return;
-                    case "rot":
-                        go.transform.localRotation = (Quaternion)Convert(value, typeof(Quaternion), null);
-                        return;
                     case "scale":
                         go.transform.localScale = (Vector3)Convert(value, typeof(Vector3), null);
                         return;
                     case "tag":
                         go.tag = value;
-                        return;
-                    case "layer":
-                        int layer;
-                        go.layer = int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out layer) ? layer : LayerMask.NameToLayer(value);
-                        return;
-                    case "active":
-                        go.activeSelf = bool.Parse(value);
                         return;
                 }
             }
@@ -3226,11 +3155,6 @@ namespace UnityEngine
             {
                 float[] f = Floats(v, 3, 3);
                 return new Vector3(f[0], f[1], f[2]);
-            }
-            if (type == typeof(Quaternion))
-            {
-                float[] f = Floats(v, 3, 3);
-                return Quaternion.Euler(f[0], f[1], f[2]);
             }
             if (type == typeof(Color))
             {
