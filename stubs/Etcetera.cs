@@ -12,9 +12,6 @@ public static class EtceteraBinding
     // Paths handed to saveImageToPhotoAlbum.
     public static readonly List<string> SavedToPhotoAlbum = new List<string>();
 
-    public static string[] PromptKeys = new string[0];
-    public static string[] PromptTexts = new string[0];
-
     public static void showAlertWithTitleMessageAndButton(string title, string message, string button)
     {
         Debug.Log("Alert: " + title + " / " + message + " / " + button);
@@ -61,10 +58,9 @@ public static class EtceteraBinding
         Debug.Log("Photo picker open (scale " + scaledToSize + ")");
     }
 
+    // The picker's texts are not shown anywhere, so they are not kept.
     public static void SetPromptReplacementStrings(int count, string[] keys, string[] texts)
     {
-        PromptKeys = keys;
-        PromptTexts = texts;
     }
 }
 

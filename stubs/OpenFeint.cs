@@ -1,13 +1,11 @@
-// Stand-in for the OpenFeint game service: the dashboard, high scores and achievements are printed
-// and kept in lists that tests can read.
+// Stand-in for the OpenFeint game service: the dashboard, high scores and achievements are printed;
+// dashboard launches and achievements are kept for tests to read.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class OpenFeint
 {
     public static int DashboardLaunches;
-    // Pairs of (score, leaderboard id).
-    public static readonly List<KeyValuePair<long, long>> SubmittedScores = new List<KeyValuePair<long, long>>();
     public static readonly List<long> UnlockedAchievements = new List<long>();
 
     public static void LaunchDashboard()
@@ -18,7 +16,6 @@ public static class OpenFeint
 
     public static void SubmitHighScore(long score, long leaderboardId)
     {
-        SubmittedScores.Add(new KeyValuePair<long, long>(score, leaderboardId));
         Debug.Log("OpenFeint: score " + score + " on leaderboard " + leaderboardId);
     }
 
