@@ -20,9 +20,7 @@ public class iTween : MonoBehaviour
 
     public enum LoopType
     {
-        none,
-        loop,
-        pingPong
+        none
     }
 
     public static class Defaults
@@ -52,8 +50,6 @@ public class iTween : MonoBehaviour
     float duration;
     float elapsed;
     EaseType ease;
-    LoopType loop;
-    bool reversed;
     bool isLocal;
     Vector3[] points;
     Vector3 startVec;
@@ -143,11 +139,6 @@ public class iTween : MonoBehaviour
         tween.delayLeft = Number(lower["delay"], 0f);
         tween.isLocal = lower["islocal"] is bool && (bool)lower["islocal"];
         tween.ease = ToEase(lower["easetype"]);
-        tween.loop = lower["looptype"] is LoopType ? (LoopType)lower["looptype"] : LoopType.none;
-        if (lower["looptype"] is string)
-        {
-            tween.loop = (LoopType)Enum.Parse(typeof(LoopType), (string)lower["looptype"], true);
-        }
         tween.ready = true;
     }
 
@@ -305,9 +296,8 @@ public class iTween : MonoBehaviour
         return length;
     }
 
-    void Apply(float t)
+    void Apply(float p)
     {
-        float p = reversed ? 1f - t : t;
         float e = Ease(ease, p);
         Transform tr = transform;
         switch (kind)
@@ -415,21 +405,8 @@ public class iTween : MonoBehaviour
     void Finish()
     {
         Send("oncomplete", null);
-        if (loop == LoopType.none)
-        {
-            done = true;
-            Destroy(this);
-            return;
-        }
-        elapsed = 0f;
-        if (loop == LoopType.pingPong)
-        {
-            reversed = !reversed;
-        }
-        else if (kind == Kind.MoveBy || kind == Kind.ScaleBy || kind == Kind.MoveTo || kind == Kind.ScaleTo || kind == Kind.RotateTo)
-        {
-            Apply(0f);
-        }
+        done = true;
+        Destroy(this);
     }
 
     // Sends a callback by message: onupdate of ValueTo carries the value, others their params.
