@@ -146,4 +146,45 @@ public class SaveTests
         Assert.True(Puzzle.GetPuzzleTime() >= time);
         GameWorld.GoTo(GameScreenEnum.MainMenu);
     }
+
+    /// <summary>From a new save with level 2 open, quits a Classic level 1 after a slide and 20 s, and loads the save.</summary>
+    private static void QuitAClassicLevel1()
+    {
+        GameSaveManager.CleanGameSaveData();
+        GameSaveManager.NewLevelUnlocked(2, GamePuzzleModeEnum.Story);
+        GameSaveManager.HasPlayedUnlockAnimation(GamePuzzleModeEnum.Story);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { 1, false, GamePuzzleModeEnum.Classic });
+        EngineHost.RunSeconds(7f);
+        SlideIntoTheGap();
+        EngineHost.RunSeconds(20f);
+        Application.Quit();
+        EngineHost.QuitRequested = false;
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameSaveManager.GetInstance().Awake();
+    }
+
+    private static void Play(string _level, string _button)
+    {
+        GameWorld.GoTo(Globals.GetProperLevelSelectScreen());
+        GameWorld.Tap(_level);
+        GameWorld.Tap(_button);
+        EngineHost.RunSeconds(7f);
+    }
+
+    [Fact]
+    public void ASavedPuzzleComesBackOnlyOnItsOwnLevelAndMode()
+    {
+        QuitAClassicLevel1();
+        Play("Level_2", "ClassicPlayButton");
+        Assert.Equal(2, Puzzle.CurrentLevel);
+        Assert.False(Puzzle.PuzzleLoadedFromData);
+        Play("Level_1", "PlayButton");
+        Assert.Equal(GamePuzzleModeEnum.Story, Puzzle.PuzzleMode);
+        Assert.False(Puzzle.PuzzleLoadedFromData);
+        Play("Level_1", "ClassicPlayButton");
+        Assert.Equal(GamePuzzleModeEnum.Classic, Puzzle.PuzzleMode);
+        Assert.True(Puzzle.PuzzleLoadedFromData);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+    }
 }
