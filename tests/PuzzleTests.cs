@@ -24,7 +24,7 @@ public class PuzzleTests
     }
 
     /// <summary>The board as cell (x + 4y) to the tile's proper cell, 15 for the empty cell.</summary>
-    private static int[] Board()
+    internal static int[] Board()
     {
         int[] board = { 15, 15, 15, 15, 15, 15, 15, 15, 15, 15, 15, 15, 15, 15, 15, 15 };
         foreach (GameTileStandard tile in Tiles())
@@ -34,7 +34,7 @@ public class PuzzleTests
         return board;
     }
 
-    private static int Gap(int[] board)
+    internal static int Gap(int[] board)
     {
         return System.Array.IndexOf(board, 15);
     }
@@ -48,14 +48,14 @@ public class PuzzleTests
     }
 
     /// <summary>Drags the tile standing in the cell toward the cell given, one tile width.</summary>
-    private static void Slide(int from, int to)
+    internal static void Slide(int from, int to)
     {
         GameTileStandard tile = Tiles().Find(t => t.CurrentIndex == new Vector2(from % 4, from / 4));
         Program.Drag(tile.TileObject.name, (to % 4 - from % 4) * 36f, (to / 4 - from / 4) * 36f);
     }
 
     /// <summary>The shortest list of cells whose tiles slide into the gap, one after another, to solve the board.</summary>
-    private static List<int> Solution(int[] start)
+    internal static List<int> Solution(int[] start)
     {
         string goal = new string(new[] { 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h', 'i', 'j', 'k', 'l', 'm', 'n', 'o', 'p' });
         System.Func<int[], string> key = b => new string(System.Array.ConvertAll(b, v => (char)('a' + v)));

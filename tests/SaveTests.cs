@@ -187,4 +187,20 @@ public class SaveTests
         Assert.True(Puzzle.PuzzleLoadedFromData);
         GameWorld.GoTo(GameScreenEnum.MainMenu);
     }
+
+    [Fact]
+    public void AWinAfterResumingSavesABestTimeCountingTheTimeBeforeTheQuit()
+    {
+        QuitAClassicLevel1();
+        float time = GameSaveManager.SavedPuzzleData.TimeElapsed;
+        Play("Level_1", "ClassicPlayButton");
+        foreach (int cell in PuzzleTests.Solution(PuzzleTests.Board()))
+        {
+            PuzzleTests.Slide(cell, PuzzleTests.Gap(PuzzleTests.Board()));
+        }
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.PuzzleComplete, GameManager.CurrentGameScreen);
+        Assert.True(GameSaveManager.WhatIsTheBestTime(1, GamePuzzleModeEnum.Classic) > time);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+    }
 }

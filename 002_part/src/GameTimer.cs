@@ -64,7 +64,7 @@ public class GameTimer : MonoBehaviour
 	private List<Stopwatch> timerList;
 
 	#region Accessors
-	public float CurrentTime{ get { return currentTime; } }
+	public float CurrentTime{ get { return currentTime; } set { currentTime = value; } }
 	public bool IsActive{ get { return isActive; } set { isActive = value; } }
 	public float DeltaTime{ get { return deltaTime; } }
 

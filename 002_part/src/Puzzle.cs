@@ -520,8 +520,9 @@ public class Puzzle
         {
             gameTimer.StartTimer();
             gameTimer.StartATime(puzzleTimerIndex);
-            // A puzzle built from saved data goes on from the time it had.
+            // A puzzle built from saved data goes on from the time it had, on its own timer and the main clock.
             gameTimer.AlterATime(puzzleTimerIndex, savedGameTime);
+            gameTimer.CurrentTime = savedGameTime;
         }
     }
     
