@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -45,6 +46,34 @@ public class SaveTests
         {
             Application.platform = RuntimePlatform.WindowsPlayer;
             GameSaveManager.GetInstance().Awake();
+        }
+    }
+
+    [Fact]
+    public void TheWebPlayerQuitsMidPuzzleKeepingItsProgressInPlayerPrefs()
+    {
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { 1, false, GamePuzzleModeEnum.Classic });
+        EngineHost.RunSeconds(7f);
+        SlideIntoTheGap();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Application.platform = RuntimePlatform.WindowsWebPlayer;
+        try
+        {
+            GameSaveManager.IncrementGameLoseCount();
+            Console.SetOut(log);
+            Application.Quit();
+            EngineHost.QuitRequested = false;
+            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.Equal(GameSaveManager.GetGameLoseCount(), PlayerPrefs.GetInt("gameLoseCount"));
+        }
+        finally
+        {
+            Console.SetOut(console);
+            Application.platform = RuntimePlatform.WindowsPlayer;
+            GameSaveManager.GetInstance().Awake();
+            GameWorld.GoTo(GameScreenEnum.MainMenu);
         }
     }
 

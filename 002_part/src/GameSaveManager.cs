@@ -1183,6 +1183,11 @@ public class GameSaveManager : MonoBehaviour
 	
     private static void SavePuzzleData()
     {
+        // Web players keep their progress in PlayerPrefs and have no puzzle file.
+        if (Application.platform == RuntimePlatform.OSXWebPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer)
+        {
+            return;
+        }
         savedPuzzleData = new PuzzleData(GameManager.CurPuzzle);
         if (savedPuzzleData.PuzzleMode == GamePuzzleModeEnum.Classic)
         {
