@@ -734,8 +734,7 @@ public class GameSaveManager : MonoBehaviour
     
     public static bool	IsTherePuzzleDataSaved(GamePuzzleModeEnum _gameMode)
     {
-        // The mode argument is ignored, so this reports whether any puzzle is saved.
-        return (savedPuzzleData != null);
+        return (savedPuzzleData != null && savedPuzzleData.PuzzleMode == _gameMode);
     }
     
     public static bool 		IsBadgeUnlocked(int _level)
