@@ -421,4 +421,22 @@ public class StoryTests
         EngineHost.RunSeconds(4f);
         Assert.Equal(GameScreenEnum.PuzzleComplete, GameManager.CurrentGameScreen);
     }
+
+    [Fact]
+    public void AResumedPictureOnTheLaunchRowIsDrawnOnThatRow()
+    {
+        Enter(1, 100);
+        GameWorld.Tap("Launcher");
+        float row = At(3, 4).TileObject.transform.localPosition.y;
+        Application.Quit();
+        EngineHost.QuitRequested = false;
+        GameWorld.GoTo(Globals.GetProperLevelSelectScreen());
+        EngineHost.RunSeconds(4f); // a padlock still to fall holds the input until it has fallen
+        GameSaveManager.GetInstance().Awake();
+        GameWorld.Tap("Level_1");
+        EngineHost.RunSeconds(7f);
+        Assert.True(Puzzle.PuzzleLoadedFromData);
+        Assert.Equal(row, At(3, 4).TileObject.transform.localPosition.y);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+    }
 }

@@ -88,9 +88,9 @@ public class GameTileFactory
 	public GameTileBase CreateSinglePictureTileFromSavedData(GamePuzzleModeEnum _mode, GameTileBase.GameTileSaveData _tileData, Playfield _properPlayfield, Material _levelImg)
 	{
 		GameTileBase tile;
-		// Non-Classic tiles sit one row further along than Classic ones; e.g. grid y of 4 gives
-		// offset 4 in Classic and 5 otherwise.
-		float tileOffset = _properPlayfield.GridSize.y + (_mode == GamePuzzleModeEnum.Classic ? 0.0f : 1.0f);
+		// Story's playfield already counts its launch row in its grid y, so the grid y is the offset
+		// in either mode, as CreateSpecialTile reads it; e.g. 4 in Classic and 5 in Story.
+		float tileOffset = _properPlayfield.GridSize.y;
 		tile = new GameTileStandard(_tileData, _properPlayfield);
 		tile.TileObject.transform.parent = puzzleParent.transform;
 		tile.TileObject.transform.localPosition = Vector3.zero;
