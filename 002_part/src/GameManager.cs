@@ -372,7 +372,7 @@ using UnityEngine;
             return;
         }
         curGameLevel = _desiredLevel;
-        if (savedPuzzleData && GameSaveManager.SavedPuzzleData.LevelNumber == _desiredLevel && GameSaveManager.SavedPuzzleData.PuzzleMode == curGameMode) {
+        if (savedPuzzleData && GameSaveManager.SavedPuzzleData.LevelNumber == _desiredLevel) {
             // The saved puzzle is built once; from then on it is the puzzle in play.
             curPuzzle = new Puzzle(GameSaveManager.SavedPuzzleData);
             GameSaveManager.ClearPuzzleData();
