@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -45,6 +46,34 @@ public class SaveTests
         {
             Application.platform = RuntimePlatform.WindowsPlayer;
             GameSaveManager.GetInstance().Awake();
+        }
+    }
+
+    [Fact]
+    public void TheWebPlayerQuitsMidPuzzleKeepingItsProgressInPlayerPrefs()
+    {
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { 1, false, GamePuzzleModeEnum.Classic });
+        EngineHost.RunSeconds(7f);
+        SlideIntoTheGap();
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Application.platform = RuntimePlatform.WindowsWebPlayer;
+        try
+        {
+            GameSaveManager.IncrementGameLoseCount();
+            Console.SetOut(log);
+            Application.Quit();
+            EngineHost.QuitRequested = false;
+            Assert.DoesNotContain("Exception", log.ToString());
+            Assert.Equal(GameSaveManager.GetGameLoseCount(), PlayerPrefs.GetInt("gameLoseCount"));
+        }
+        finally
+        {
+            Console.SetOut(console);
+            Application.platform = RuntimePlatform.WindowsPlayer;
+            GameSaveManager.GetInstance().Awake();
+            GameWorld.GoTo(GameScreenEnum.MainMenu);
         }
     }
 
@@ -144,6 +173,63 @@ public class SaveTests
 
         SlideIntoTheGap();
         Assert.True(Puzzle.GetPuzzleTime() >= time);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+    }
+
+    /// <summary>From a new save with level 2 open, quits a Classic level 1 after a slide and 20 s, and loads the save.</summary>
+    private static void QuitAClassicLevel1()
+    {
+        GameSaveManager.CleanGameSaveData();
+        GameSaveManager.NewLevelUnlocked(2, GamePuzzleModeEnum.Story);
+        GameSaveManager.HasPlayedUnlockAnimation(GamePuzzleModeEnum.Story);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameManager.SetPrimaryGameScreen(GameScreenEnum.Puzzle, false, new object[] { 1, false, GamePuzzleModeEnum.Classic });
+        EngineHost.RunSeconds(7f);
+        SlideIntoTheGap();
+        EngineHost.RunSeconds(20f);
+        Application.Quit();
+        EngineHost.QuitRequested = false;
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        GameSaveManager.GetInstance().Awake();
+    }
+
+    private static void Play(string _level, string _button)
+    {
+        GameWorld.GoTo(Globals.GetProperLevelSelectScreen());
+        GameWorld.Tap(_level);
+        GameWorld.Tap(_button);
+        EngineHost.RunSeconds(7f);
+    }
+
+    [Fact]
+    public void ASavedPuzzleComesBackOnlyOnItsOwnLevelAndMode()
+    {
+        QuitAClassicLevel1();
+        Play("Level_2", "ClassicPlayButton");
+        Assert.Equal(2, Puzzle.CurrentLevel);
+        Assert.False(Puzzle.PuzzleLoadedFromData);
+        Play("Level_1", "PlayButton");
+        Assert.Equal(GamePuzzleModeEnum.Story, Puzzle.PuzzleMode);
+        Assert.False(Puzzle.PuzzleLoadedFromData);
+        Play("Level_1", "ClassicPlayButton");
+        Assert.Equal(GamePuzzleModeEnum.Classic, Puzzle.PuzzleMode);
+        Assert.True(Puzzle.PuzzleLoadedFromData);
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+    }
+
+    [Fact]
+    public void AWinAfterResumingSavesABestTimeCountingTheTimeBeforeTheQuit()
+    {
+        QuitAClassicLevel1();
+        float time = GameSaveManager.SavedPuzzleData.TimeElapsed;
+        Play("Level_1", "ClassicPlayButton");
+        foreach (int cell in PuzzleTests.Solution(PuzzleTests.Board()))
+        {
+            PuzzleTests.Slide(cell, PuzzleTests.Gap(PuzzleTests.Board()));
+        }
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.PuzzleComplete, GameManager.CurrentGameScreen);
+        Assert.True(GameSaveManager.WhatIsTheBestTime(1, GamePuzzleModeEnum.Classic) > time);
         GameWorld.GoTo(GameScreenEnum.MainMenu);
     }
 }

@@ -734,8 +734,7 @@ public class GameSaveManager : MonoBehaviour
     
     public static bool	IsTherePuzzleDataSaved(GamePuzzleModeEnum _gameMode)
     {
-        // The mode argument is ignored, so this reports whether any puzzle is saved.
-        return (savedPuzzleData != null);
+        return (savedPuzzleData != null && savedPuzzleData.PuzzleMode == _gameMode);
     }
     
     public static bool 		IsBadgeUnlocked(int _level)
@@ -1183,6 +1182,11 @@ public class GameSaveManager : MonoBehaviour
 	
     private static void SavePuzzleData()
     {
+        // Web players keep their progress in PlayerPrefs and have no puzzle file.
+        if (Application.platform == RuntimePlatform.OSXWebPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer)
+        {
+            return;
+        }
         savedPuzzleData = new PuzzleData(GameManager.CurPuzzle);
         if (savedPuzzleData.PuzzleMode == GamePuzzleModeEnum.Classic)
         {
