@@ -101,9 +101,12 @@ public static class Program
         float x, y;
         if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
         {
-            Camera camera = Camera.main;
-            float pixels = Screen.height / (2f * camera.orthographicSize);
-            return new Vector3((x - camera.transform.position.x) * pixels + Screen.width / 2f, (y - camera.transform.position.y) * pixels + Screen.height / 2f, 0f);
+            Vector3? at = EngineHost.ScreenPointOf(new Vector3(x, y, 0f));
+            if (at == null)
+            {
+                throw new ArgumentException("no point on screen at " + name);
+            }
+            return at.Value;
         }
         Vector3? found = null;
         foreach (GameObject go in EngineHost.SceneObjects)
@@ -143,7 +146,6 @@ public static class Program
             return;
         }
         TextMesh text = t.GetComponent<TextMesh>();
-        PackedSprite sprite = t.GetComponent<PackedSprite>();
         string notes = t.localScale.x == 0f || t.localScale.y == 0f ? "  (squashed)" : string.Empty;
         if (notes.Length == 0 && (t.localScale.x != 1f || t.localScale.y != 1f))
         {
@@ -158,9 +160,11 @@ public static class Program
         {
             notes += "  turned " + turn;
         }
-        if (sprite != null && sprite.GetCurAnim() != null)
+        PackedSprite sprite = t.GetComponent<PackedSprite>();
+        UVAnimation anim = sprite != null ? sprite.GetCurAnim() : null;
+        if (anim != null)
         {
-            notes += "  anim " + sprite.GetCurAnim().name;
+            notes += "  anim " + anim.name;
         }
         Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null && !string.IsNullOrEmpty(text.text) ? "  \"" + text.text + "\"" : string.Empty) + notes);
         foreach (Transform child in t)

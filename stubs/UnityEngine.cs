@@ -722,7 +722,12 @@ namespace UnityEngine
                 return null;
             }
             BoxCollider box = go.GetComponent<BoxCollider>();
-            Vector3 centre = box != null ? go.transform.position + Vector3.Scale(go.transform.lossyScale, box.center) : go.transform.position;
+            return ScreenPointOf(box != null ? go.transform.position + Vector3.Scale(go.transform.lossyScale, box.center) : go.transform.position);
+        }
+
+        // The screen point at which a camera sees a world point, or null where none does.
+        public static Vector3? ScreenPointOf(Vector3 centre)
+        {
             foreach (Camera cam in Cameras())
             {
                 Vector3 cp = cam.transform.position;
