@@ -43,6 +43,32 @@ public class LaunchTests
     }
 
     [Fact]
+    public void AButtonHeldWhileItsScreenGoesOrItIsDisabledLeavesTheOtherButtonsWorking()
+    {
+        GameWorld.GoTo(GameScreenEnum.MainMenu);
+        Vector3 point = EngineHost.ScreenPointOf(GameObject.Find("OptionsButton")).Value;
+        EngineHost.SetMouse(point, true);
+        EngineHost.Step();
+        GameWorld.GoTo(GameScreenEnum.LevelSelect);
+        EngineHost.SetMouse(point, false);
+        EngineHost.Step();
+        GameWorld.Tap("MainMenuButton");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(GameScreenEnum.MainMenu, GameManager.CurrentGameScreen);
+
+        GameObject options = GameObject.Find("OptionsButton");
+        EngineHost.SetMouse(EngineHost.ScreenPointOf(options).Value, true);
+        EngineHost.Step();
+        options.GetComponent<StandardButtonInputProcessor>().EnableButton(false);
+        EngineHost.SetMouse(EngineHost.ScreenPointOf(options).Value, false);
+        EngineHost.Step();
+        options.GetComponent<StandardButtonInputProcessor>().EnableButton(true);
+        GameWorld.Tap("StoryButton");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(Globals.GetProperLevelSelectScreen(), GameManager.CurrentGameScreen);
+    }
+
+    [Fact]
     public void TextAndNumbersComeFromTheLocaleFile()
     {
         Assert.Equal("Options", LocalizationManager.GetLocalizedString("Menu_Options"));

@@ -201,8 +201,13 @@ public class PuzzleTests
         EngineHost.RunSeconds(170f);
         Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
         Assert.False(Puzzle.IsGameWonOrOver());
-        EngineHost.RunSeconds(30f);
-        Assert.True(Puzzle.IsGameWonOrOver());
+        while (!Puzzle.IsGameWonOrOver())
+        {
+            EngineHost.Step();
+        }
+        // The music fades out in 0.7 s.
+        EngineHost.RunSeconds(0.75f);
+        Assert.Equal(0f, GameObject.Find("AudioManagerAudioSourceObject").GetComponent<AudioSource>().volume);
         Assert.False(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
         Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_out));
         Assert.Equal(loses + 1, GameSaveManager.GetGameLoseCount());

@@ -21,6 +21,11 @@ public class SaveTests
         GameSaveManager.GetInstance().Awake();
         Assert.Equal(loses + 1, GameSaveManager.GetGameLoseCount());
         Assert.Equal(matches + 1, GameSaveManager.GetTileMatchCount());
+
+        // A save that fails leaves the last one whole.
+        DataSerializer.Save(this, "GameData");
+        GameSaveManager.GetInstance().Awake();
+        Assert.Equal(loses + 1, GameSaveManager.GetGameLoseCount());
     }
 
     [Fact]

@@ -198,7 +198,7 @@ public static class AudioManager
             audioSourceMusic.volume = Mathf.Lerp( start, end, fade );
            
 
-            yield return new WaitForSeconds( stepNTime );
+            yield return null;
 		}
 		
 		
@@ -510,7 +510,7 @@ public static class AudioManager
 		}
 		else
 		{
-			if ( audioSource.isPlaying && overrideExistingPlayback )
+			if ( overrideExistingPlayback )
 			{
 				audioSource.Stop();
 			}
@@ -530,10 +530,8 @@ public static class AudioManager
 		}
 		else
 		{
-			if ( audioSource.isPlaying )
-			{
-				audioSource.Stop();
-			}
+			// A paused source is not playing, but is stopped too, so it starts over.
+			audioSource.Stop();
 		}
 	}
 	

@@ -23,10 +23,11 @@ public static class DataSerializer
 
 		try
 		{
-			mStream = new System.IO.FileStream( path, System.IO.FileMode.Create, 
-				System.IO.FileAccess.Write, System.IO.FileShare.None );
+			// Serialized in memory first, so a failure leaves the old file as it was.
+			mStream = new System.IO.MemoryStream();
 
             binaryFormatter.Serialize( mStream, objectToSerialize );
+            System.IO.File.WriteAllBytes( path, ((System.IO.MemoryStream)mStream).ToArray() );
 		}
 		catch (System.Exception ex)
 		{

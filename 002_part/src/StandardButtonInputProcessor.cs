@@ -106,7 +106,8 @@ public class StandardButtonInputProcessor : MonoBehaviour
 					this.SendMessage("ExecuteButtonAction");
 			}
 			// OnMouseExit
-			else if (touch.phase == FirebrandTouchPhase.Exited)
+			else if (touch.phase == FirebrandTouchPhase.Exited &&
+				thisButtonPressed)
 			{
 				ButtonPressed = false;
 			}
@@ -121,8 +122,20 @@ public class StandardButtonInputProcessor : MonoBehaviour
 	/// </param>
 	public void EnableButton(bool _enabled)
 	{
-		// Disabling while pressed leaves the shared pressed flag as it was until a pause or
-		// re-enable and release.
+		// Disabling while pressed lets go of the press, so the other buttons answer again.
+		if (!_enabled && thisButtonPressed)
+		{
+			ButtonPressed = false;
+		}
 		thisButtonEnabled = _enabled;
+	}
+	
+	void OnDestroy()
+	{
+		// A button destroyed while pressed lets go of the press for the other buttons.
+		if (thisButtonPressed)
+		{
+			StandardButtonInputProcessor.anyButtonPressed = false;
+		}
 	}
 }
