@@ -221,11 +221,7 @@ public class iTween : MonoBehaviour
                 List<Vector3> list = new List<Vector3>();
                 if (args["path"] != null)
                 {
-                    bool moveToPath = !(args["movetopath"] is bool) || (bool)args["movetopath"];
-                    if (moveToPath)
-                    {
-                        list.Add(current);
-                    }
+                    list.Add(current);
                     foreach (object point in (IEnumerable)args["path"])
                     {
                         list.Add(ToVector(point, isLocal));

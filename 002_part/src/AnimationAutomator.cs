@@ -54,6 +54,10 @@ public class AnimationAutomator : MonoBehaviour
                     case AnimCycleEnum.AtRandom:
                         times[i] = animIntervals[i] + animIntervals[i] * Random.value;
                         break;
+                    case AnimCycleEnum.OneShot:
+                        times[i] = Mathf.Infinity;
+                        PlayAnimationOneShot(animsToPlay[i]);
+                        break;
                 }
 
                 if (animCycles[i] != AnimCycleEnum.OneShot)

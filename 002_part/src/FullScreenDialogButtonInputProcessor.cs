@@ -18,9 +18,10 @@ public class FullScreenDialogButtonInputProcessor : MonoBehaviour
 		{
 			btnScaler.ZoomOut();
 		}
-		else
+		else if (!isYesButton)
 		{
-			// With no scaler the dialog, assumed to be the parent, is destroyed at once.
+			// With no scaler the dialog, assumed to be the parent, is destroyed at once, or after
+			// the switch for Yes.
 			Destroy(transform.parent.gameObject);
 		}
 		if (isYesButton)
@@ -37,5 +38,9 @@ public class FullScreenDialogButtonInputProcessor : MonoBehaviour
 		// started.
 		yield return new WaitForEndOfFrame();
 		Screen.SetResolution(Screen.width,Screen.height, isFullscreen);
+		if (btnScaler == null)
+		{
+			Destroy(transform.parent.gameObject);
+		}
 	}
 }

@@ -100,9 +100,7 @@ public abstract class GameTileBase {
 		//default tile states
 		myPlayfield = null;
 
-		// This constructor stores None as the type even though the prefab is chosen by _tileType;
-		// the Type property reflects this stored value.
-		type = TileTypeEnum.None;
+		type = _tileType;
 		currentRegion = PuzzleRegionEnum.None;
 		currentManipulator = TileManipulatorEnum.None;
 

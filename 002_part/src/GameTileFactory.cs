@@ -105,8 +105,7 @@ public class GameTileFactory
 		int tileLevel;
 		SpecialTileEnum tileType;
 		GameTileBase tile = null;
-		// A name that yields no type or a level of 0 leaves tile null, so the call to
-		// OnEnterPlayfield below would throw.
+		// A name that yields no type or a level of 0 gives back null, which the caller skips.
 		GameTileSpecial.GetLevelAndTypeFromNameString(_tileData.Name, out tileType, out tileLevel); 
 
 		if (tileType != SpecialTileEnum.None && tileLevel > 0)
@@ -114,8 +113,8 @@ public class GameTileFactory
 			tile = CreateSpecialTile(tileType, tileLevel);
 			tile.CurrentIndex = new Vector2(_tileData.XIndex, _tileData.YIndex);
 			tile.TileObject.transform.localPosition = Playfield.GetPhysicalLocationFromIndex(tile.CurrentIndex, Puzzle.PlayField.GridSize.y);
+			tile.OnEnterPlayfield();
 		}
-		tile.OnEnterPlayfield();
 		return tile;
 	}
 

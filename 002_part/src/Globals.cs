@@ -163,7 +163,7 @@ public static class Globals
 
         if (1.4m <= ratio && ratio <= 1.6m) { r = AspectRatioEnum.Aspect3by2; }
 
-        if (1.5m <= ratio && ratio <= 1.7m) { r = AspectRatioEnum.Aspect16by10; }
+        if (1.55m < ratio && ratio <= 1.7m) { r = AspectRatioEnum.Aspect16by10; }
 
         if (1.6777777777777777777777777778m <= ratio && ratio <= 1.8777777777777777777777777778m) { r = AspectRatioEnum.Aspect16by9; }
 

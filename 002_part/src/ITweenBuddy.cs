@@ -268,7 +268,7 @@ public class ITweenBuddy : MonoBehaviour
 			break;
 		case ITweenType.MoveTo:
 			// One value moves to a single position; two or more are passed as a path, and only
-			// then is movetopath used.
+			// then is orienttopath used.
 			if (userDesiredTweenValues.Length == 1)
 			{
 				iTweenHash.Add("position", userDesiredTweenValues[0]);
@@ -276,7 +276,7 @@ public class ITweenBuddy : MonoBehaviour
 			else
 			{
 				iTweenHash.Add("path", userDesiredTweenValues);
-				iTweenHash.Add("movetopath", userDesiredMoveToPath);
+				iTweenHash.Add("orienttopath", userDesiredMoveToPath);
 			}
 			iTweenFuncInst = iTween.MoveTo;
 			break;
@@ -296,8 +296,8 @@ public class ITweenBuddy : MonoBehaviour
 			iTweenHash.Add("scale", userDesiredTweenValues[0]);
 			iTweenFuncInst = iTween.ScaleTo;
 			break;
-		// With None or an unhandled type, iTweenFuncInst stays null, so CallITweenFunction would
-		// throw.
+		// With None or an unhandled type, iTweenFuncInst stays null, so CallITweenFunction calls
+		// nothing.
 		default:
 			Debug.Log("ITweenBuddy has not implemented function for " + userDesiredFunction);
 			break;
@@ -429,8 +429,12 @@ public class ITweenBuddy : MonoBehaviour
 	/// </summary>
 	public void CallITweenFunction()
 	{
-		// Throws if SetupITweenInfo left iTweenFuncInst unset.
-		iTweenFuncInst(this.actualITweenTarget, iTweenHash);			
+		// With None or an unhandled type SetupITweenInfo leaves iTweenFuncInst unset, and nothing
+		// is called.
+		if (iTweenFuncInst != null)
+		{
+			iTweenFuncInst(this.actualITweenTarget, iTweenHash);
+		}
 	}
 	
 	/// <summary>

@@ -87,6 +87,7 @@ public class InputManager : MonoBehaviour
     private void ProcessTouch(FirebrandTouch touch)
     {
         List<GameObject> hitGameObjects = new List<GameObject>();
+        List<GameObject> allHitGameObjects = new List<GameObject>();
         bool inputBlockerHit = false;
         foreach (Camera currentCamera in cameraArray)
         {
@@ -94,7 +95,7 @@ public class InputManager : MonoBehaviour
             inputBlockerHit = false;
             // Each camera is cast against independently; lists are reset per camera so hits never
             // carry over between cameras.
-            RaycastHit[] hitResult = Physics.RaycastAll(currentCamera.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0f)), Mathf.Infinity, ~LayerMask.NameToLayer("Ignore Raycast"));
+            RaycastHit[] hitResult = Physics.RaycastAll(currentCamera.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0f)), Mathf.Infinity, ~(1 << LayerMask.NameToLayer("Ignore Raycast")));
             foreach (RaycastHit hit in hitResult)
             {
                 hitGameObjects.Add(hit.transform.gameObject);
@@ -131,35 +132,37 @@ public class InputManager : MonoBehaviour
                     StartCoroutine(SendInputMessage(inputObj, individualTouch));
                 }
             }
-
-            // Send out off-touch notifications to any inputObjects that the user may have slid away from within the currentFingerId
-            List<GameObject> exitedInputObjects;
-            // Objects held by this finger but not hit this frame get an Exited message; iterating
-            // backwards keeps indices valid while RemoveActiveInputObject shrinks the list.
-            if (activeInputObjects.TryGetValue(touch.fingerId, out exitedInputObjects))
-            {
-                for (int i = exitedInputObjects.Count - 1; i >= 0; --i)
-                {
-                    GameObject exitedInputObject = exitedInputObjects[i];
-                    if (!hitGameObjects.Contains(exitedInputObject))
-                    {
-                        // Destroyed objects compare equal to null in Unity, so they are left in
-                        // the list rather than messaged.
-                        if (exitedInputObject != null)
-                        {
-                            RemoveActiveInputObject(touch.fingerId, exitedInputObject);
-                            FirebrandTouch exitedInputObjectOldTouchTemplate = new FirebrandTouch(touch);
-                            exitedInputObjectOldTouchTemplate.phase = FirebrandTouchPhase.Exited;
-                            StartCoroutine(SendInputMessage(exitedInputObject, exitedInputObjectOldTouchTemplate));
-                        }
-                    }
-                }
-            }
+            allHitGameObjects.AddRange(hitGameObjects);
 
             // Break out so we don't get inputs going through the GUI into the UI.
             if (inputBlockerHit && currentCamera.GetComponent<InputBlocker>() != null)
             {
                 break;
+            }
+        }
+
+        // Send out off-touch notifications to any inputObjects that the user may have slid away from within the currentFingerId
+        List<GameObject> exitedInputObjects;
+        // Objects held by this finger but not hit through any camera this frame get an Exited
+        // message; iterating backwards keeps indices valid while RemoveActiveInputObject shrinks
+        // the list.
+        if (activeInputObjects.TryGetValue(touch.fingerId, out exitedInputObjects))
+        {
+            for (int i = exitedInputObjects.Count - 1; i >= 0; --i)
+            {
+                GameObject exitedInputObject = exitedInputObjects[i];
+                if (!allHitGameObjects.Contains(exitedInputObject))
+                {
+                    // Destroyed objects compare equal to null in Unity, so they are left in
+                    // the list rather than messaged.
+                    if (exitedInputObject != null)
+                    {
+                        RemoveActiveInputObject(touch.fingerId, exitedInputObject);
+                        FirebrandTouch exitedInputObjectOldTouchTemplate = new FirebrandTouch(touch);
+                        exitedInputObjectOldTouchTemplate.phase = FirebrandTouchPhase.Exited;
+                        StartCoroutine(SendInputMessage(exitedInputObject, exitedInputObjectOldTouchTemplate));
+                    }
+                }
             }
         }
     }

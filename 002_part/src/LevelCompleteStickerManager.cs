@@ -118,6 +118,8 @@ public class LevelCompleteStickerManager {
 			}
 		}
 		
+		// Only the stickers not owned yet can be picked, at most two.
+		numberOfStickersAllowed = Mathf.Min(2, totalNumberOfStickersPresented - alreadyCollected);
 		// If all six are already owned there is nothing to pick, so the buttons appear at once.
 		if(alreadyCollected == totalNumberOfStickersPresented) {
 			ShowLevelSelectButton();

@@ -625,7 +625,6 @@ public class Puzzle
     
     public static void EndGame()
     {
-        isGameOver = true;
         OnLoss();
     }
     
