@@ -92,6 +92,8 @@ public class FacebookIntegration : MonoBehaviour
         FacebookCallbacks.fbOnDidNotLogin -= OnFBLoginCancel;
         FacebookCallbacks.fbOnSessionStillValid -= OnFBSessionStillActive;
         FacebookCallbacks.fbOnLogout -= OnFBLogout;
+        FacebookCallbacks.fbOnRequestDidLoad -= OnPictureSendRequestSuccess;
+        FacebookCallbacks.fbOnRequestDidFailWithError -= OnPictureSendRequestFail;
     }
 
     private string GetLocalizedFacebookPostString(FacebookPostString _fps)
@@ -224,6 +226,8 @@ public class FacebookIntegration : MonoBehaviour
 
     void EndSendPhotoProcess(string _message)
     {
+        FacebookCallbacks.fbOnRequestDidLoad -= OnPictureSendRequestSuccess;
+        FacebookCallbacks.fbOnRequestDidFailWithError -= OnPictureSendRequestFail;
     }
 
     public void PostToFacebookWall()

@@ -307,9 +307,12 @@ public class GameSaveManager : MonoBehaviour
                 int[] stickerData = (int[]) data.Value;
                 for (int index = 0; index < stickerData.Length; index++)
                 {
-                    // Entries stored as -1 by CreateGameSaveDictionary come back here as the enum
-                    // value -1.
-                    collectedStickers.Add((StickerEnum)stickerData[index]);
+                    // Entries stored as -1 by CreateGameSaveDictionary hold no sticker and are
+                    // skipped.
+                    if (stickerData[index] != -1)
+                    {
+                        collectedStickers.Add((StickerEnum)stickerData[index]);
+                    }
                 }
 			}
             			

@@ -125,8 +125,8 @@ public class GameTileSpecial : GameTileBase
 			}
 		}
 
-		// An unknown kind leaves the type, level-up flag and both effect delegates unset, so the
-		// tile then has no effect functions.
+		// An unknown kind leaves the type and level-up flag unset, and the tile then has the empty
+		// effects.
 		if (System.Enum.IsDefined(typeof(SpecialTileEnum), splitString[1]))
 		{
 			specialTileType = (SpecialTileEnum)System.Enum.Parse(typeof(SpecialTileEnum), splitString[1], false);
@@ -135,18 +135,18 @@ public class GameTileSpecial : GameTileBase
 			doesLevelUp				= SetDoesLevelUp();
 			tileEffectFunc			= SpecialTileFuncs.SetSpecialTileEffect(specialTileType);
 			tileVisEffectFunc		= SpecialTileVisualFuncs.SetVisualFunction(specialTileType);
+		}
 
-			// The lookups can return null, so fall back to the empty effects as the other
-			// constructor does.
-			if (tileEffectFunc == null)
-			{
-				tileEffectFunc = new TileEffect(EmptyTE);
-			}
+		// The lookups can return null, so fall back to the empty effects as the other
+		// constructor does.
+		if (tileEffectFunc == null)
+		{
+			tileEffectFunc = new TileEffect(EmptyTE);
+		}
 
-			if (tileVisEffectFunc == null)
-			{
-				tileVisEffectFunc = new SpecialEffectVisual(EmptyVisual);
-			}
+		if (tileVisEffectFunc == null)
+		{
+			tileVisEffectFunc = new SpecialEffectVisual(EmptyVisual);
 		}
 	}
 

@@ -219,10 +219,12 @@ public class Firebrand3dText : MonoBehaviour
         ySRenderer.castShadows = false;
         ySRenderer.receiveShadows = false;
         // Uses the same font+colour cache as the main text, so shadows of one colour share a
-        // material.
-        ySRenderer.sharedMaterial = FindExistingFontMaterial (font, dropShadow.dropShadowColor);
-        if (!ySRenderer.sharedMaterial) {
-            ySRenderer.sharedMaterial = CreateNewFontMaterial (font, dropShadow.dropShadowColor);
+        // material; with no font assigned, the renderer keeps its material as the main text does.
+        if (font) {
+            ySRenderer.sharedMaterial = FindExistingFontMaterial (font, dropShadow.dropShadowColor);
+            if (!ySRenderer.sharedMaterial) {
+                ySRenderer.sharedMaterial = CreateNewFontMaterial (font, dropShadow.dropShadowColor);
+            }
         }
 
         return shadow;

@@ -37,7 +37,7 @@ public class PlatformManagerBehavior : MonoBehaviour
 	
 	public static bool IsOnDesktop()
 	{
-		return Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXEditor;
+		return Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor;
 	}
 		
 	// ------------------------------- You probably don't need to edit things below this line.

@@ -236,9 +236,8 @@ public class SplashScreenManager : MonoBehaviour
             Debug.LogError("File IO error in SplashScreenManager.GetTotalExternalImageCount:  " + e.Message);
             totalCount = 0;
         }
-        // The count is the highest number found plus one, e.g. splash1 and splash3 give 4, so
-        // index 0 loads splash1 and numbers without a file show no image.
-        totalCount ++;
+        // The count is the highest number found, e.g. splash1 and splash3 give 3, so index 0 loads
+        // splash1 and numbers without a file show no image.
         return totalCount;
     }
 

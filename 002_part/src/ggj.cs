@@ -149,9 +149,10 @@ public class CloudButtonPressedVisuals : MonoBehaviour
 	private void PerformScale(Vector3 targetScale)
 	{		
 		iTween.ScaleTo(gameObject, targetScale, scaleTime);
-		// Tags the tween that was just added so the checks above can tell it apart from other
-		// tweens on this object.
-		GetComponent<iTween>()._name = "button_scale";
+		// Tags the tween that was just added, the last one on this object, so the checks above can
+		// tell it apart from other tweens on this object.
+		iTween[] tweens = GetComponents<iTween>();
+		tweens[tweens.Length - 1]._name = "button_scale";
 	}
 }
 
