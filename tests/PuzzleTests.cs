@@ -201,10 +201,11 @@ public class PuzzleTests
         EngineHost.RunSeconds(170f);
         Assert.True(AudioManager.IsSFXPlaying(AudioClipEnum.SFX_timer_low));
         Assert.False(Puzzle.IsGameWonOrOver());
-        while (!Puzzle.IsGameWonOrOver())
+        for (int frame = 0; frame < 30 * 60 && !Puzzle.IsGameWonOrOver(); frame++)
         {
             EngineHost.Step();
         }
+        Assert.True(Puzzle.IsGameWonOrOver());
         // The music fades out in 0.7 s.
         EngineHost.RunSeconds(0.75f);
         Assert.Equal(0f, GameObject.Find("AudioManagerAudioSourceObject").GetComponent<AudioSource>().volume);
