@@ -146,6 +146,14 @@ public class StickerTests
         EngineHost.RunSeconds(4f);
         Assert.Equal(new[] { StickerEnum.Sticker31, StickerEnum.Sticker32, StickerEnum.Sticker33, StickerEnum.Sticker36 }, GameSaveManager.WhatStickersAreUnlocked());
 
+        // With one left to own, that one is the pick.
+        ToPickScreen(Range(31, 35));
+        GameWorld.Tap("sticker36(Clone)");
+        GameWorld.Tap("LevelSelect");
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(Globals.GetProperLevelSelectScreen(), GameManager.CurrentGameScreen);
+        Assert.Equal(6, GameSaveManager.WhatStickersAreUnlocked().Count);
+
         ToPickScreen(Range(31, 36));
         Assert.Null(GameObject.Find("PickTwo_Text"));
         GameWorld.Tap("Stickerbook");
