@@ -52,10 +52,10 @@ public class FacebookInterface {
 	public static bool InitFacebook(string _appID, string[] _permissions)
 	{
 		// A false result does not tell a native failure apart from running off iOS.
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _initFacebook(_appID, _permissions.Length, _permissions);
-		return p;
+			result = _initFacebook(_appID, _permissions.Length, _permissions);
+		return result;
 	}
 	
     /// <summary>
@@ -64,10 +64,10 @@ public class FacebookInterface {
     /// </summary>
 	public static bool LoginFacebook(bool _useDialog)
 	{
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _loginFacebook(_useDialog);
-		return p;
+			result = _loginFacebook(_useDialog);
+		return result;
 	}
 	
     /// <summary>
@@ -76,10 +76,10 @@ public class FacebookInterface {
     /// </summary>
 	public static bool LogoutFacebook()
 	{
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _logoutFacebook();
-		return p;
+			result = _logoutFacebook();
+		return result;
 	}
 	
     /// <summary>
@@ -88,10 +88,10 @@ public class FacebookInterface {
     /// </summary>
 	public static bool PostFacebookWall()
 	{
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _postFacebookWall();
-		return p;
+			result = _postFacebookWall();
+		return result;
 	}
 	
     /// <summary>
@@ -100,10 +100,10 @@ public class FacebookInterface {
     /// </summary>
 	public static bool PostPictureViaGraph(string _imagePath)
 	{
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _postPictureViaGraph(_imagePath);
-		return p;
+			result = _postPictureViaGraph(_imagePath);
+		return result;
 	}
 	
 	/// <summary>
@@ -112,10 +112,10 @@ public class FacebookInterface {
     /// </summary>
 	public static bool PostMessageViaGraph(string _message)
 	{
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _postMessageViaGraph(_message);
-		return p;
+			result = _postMessageViaGraph(_message);
+		return result;
 	}
 	
     /// <summary>
@@ -124,9 +124,9 @@ public class FacebookInterface {
     /// </summary>
 	public static bool SetFeedLinkData(string _url, string _name, string _caption, string _description, string _picURL)
 	{
-		bool p = false;
+		bool result = false;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
-			p = _setFeedLinkData(_url, _name, _caption, _description, _picURL);
-		return p;
+			result = _setFeedLinkData(_url, _name, _caption, _description, _picURL);
+		return result;
 	}
 }
