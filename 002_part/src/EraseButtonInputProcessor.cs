@@ -11,14 +11,14 @@ public class EraseButtonInputProcessor : MonoBehaviour
 			StickerEditor.SetCurrentMode(StickerEditorModeEnum.Erase);
 			
 			//set this button's graphic
-			(gameObject.GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("EraseSelected");
+			gameObject.GetComponent<PackedSprite>().PlayAnim("EraseSelected");
 			
 			//set all the other button's gfx
-			(GameObject.Find( "ScaleButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("ScaleUnselected");
+			GameObject.Find( "ScaleButton" ).GetComponent<PackedSprite>().PlayAnim("ScaleUnselected");
 			
-			(GameObject.Find( "RotateButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("RotateUnselected");
+			GameObject.Find( "RotateButton" ).GetComponent<PackedSprite>().PlayAnim("RotateUnselected");
 			
-			(GameObject.Find( "MoveButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("MoveUnselected");
+			GameObject.Find( "MoveButton" ).GetComponent<PackedSprite>().PlayAnim("MoveUnselected");
 		}
 	}
 }
@@ -53,14 +53,14 @@ public class MoveButtonInputProcessor : UnityEngine.MonoBehaviour
 	public void SetCurrentIcon()
 	{
 		//set this button's graphic
-		(gameObject.GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("MoveSelected");
+		gameObject.GetComponent<PackedSprite>().PlayAnim("MoveSelected");
 			
 		//set all the other button's gfx
-		(UnityEngine.GameObject.Find( "ScaleButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("ScaleUnselected");
+		UnityEngine.GameObject.Find( "ScaleButton" ).GetComponent<PackedSprite>().PlayAnim("ScaleUnselected");
 		
-		(UnityEngine.GameObject.Find( "RotateButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("RotateUnselected");
+		UnityEngine.GameObject.Find( "RotateButton" ).GetComponent<PackedSprite>().PlayAnim("RotateUnselected");
 		
-		(UnityEngine.GameObject.Find( "EraseButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("EraseUnselected");
+		UnityEngine.GameObject.Find( "EraseButton" ).GetComponent<PackedSprite>().PlayAnim("EraseUnselected");
 	}
 }
 
@@ -288,14 +288,14 @@ public class RotateButtonInputProcessor : UnityEngine.MonoBehaviour {
 			StickerEditor.SetCurrentMode(StickerEditorModeEnum.Rotate);
 			
 			//set this button's graphic
-			(gameObject.GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("RotateSelected");
+			gameObject.GetComponent<PackedSprite>().PlayAnim("RotateSelected");
 			
 			//set all the other button's gfx
-			(UnityEngine.GameObject.Find( "ScaleButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("ScaleUnselected");
+			UnityEngine.GameObject.Find( "ScaleButton" ).GetComponent<PackedSprite>().PlayAnim("ScaleUnselected");
 			
-			(UnityEngine.GameObject.Find( "MoveButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("MoveUnselected");
+			UnityEngine.GameObject.Find( "MoveButton" ).GetComponent<PackedSprite>().PlayAnim("MoveUnselected");
 			
-			(UnityEngine.GameObject.Find( "EraseButton" ).GetComponent<PackedSprite>() as AutoSpriteBase).PlayAnim("EraseUnselected");
+			UnityEngine.GameObject.Find( "EraseButton" ).GetComponent<PackedSprite>().PlayAnim("EraseUnselected");
 		}
 	}
 }

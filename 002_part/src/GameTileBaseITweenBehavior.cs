@@ -78,7 +78,7 @@ public class GameTileBaseITweenBehavior : MonoBehaviour {
 			GameTileHazard hazardTile = (GameTileHazard)controlledTile;
 			hazardTile.HandleTileLifeAfterEffect();
 
-			switch(((GameTileHazard)controlledTile).LifeOnEffectComplete)
+			switch(hazardTile.LifeOnEffectComplete)
 			{
 				case GameTileHazard.HazardReturnEnum.Dies:
 				{

@@ -110,7 +110,7 @@ public class HoldingPen
 		GameTileBase tempTile = null;
 		// Without random draws, tiles come from indices 3, 2, 1, 0 of each group of four, so a pen
 		// filled in order deals each group in reverse.
-		int temp = 3 - ((int)numDraws % 4);
+		int temp = 3 - (numDraws % 4);
 		if (drawRandom)
 		{
 			temp = Random.Range(0, pictureTiles.Count);

@@ -9,7 +9,7 @@ public class LauncherInputProcessor : MonoBehaviour
 		if(enabled && Puzzle.PuzzleMode == GamePuzzleModeEnum.Story) {
 			if(touch.phase == FirebrandTouchPhase.Began && Puzzle.PuzzleInputEnabled && Puzzle.TileLauncher.ManuallyLaunch) {
 				Puzzle.TileLauncher.HandleTileLaunch();
-				((PackedSprite)gameObject.GetComponent<PackedSprite>()).PlayAnim("Down");
+				gameObject.GetComponent<PackedSprite>().PlayAnim("Down");
 			}
 			
 			// Every move or stationary frame restarts the 0.05 second delay, so OnTouchUp runs
@@ -27,12 +27,12 @@ public class LauncherInputProcessor : MonoBehaviour
 	public IEnumerator OnTouchUp() {
 		yield return new WaitForSeconds(.05f);
 		
-		if(((PackedSprite)gameObject.GetComponent<PackedSprite>()).GetCurAnim().name != "Idle") {
-			((PackedSprite)gameObject.GetComponent<PackedSprite>()).StopAnim();	
+		if(gameObject.GetComponent<PackedSprite>().GetCurAnim().name != "Idle") {
+			gameObject.GetComponent<PackedSprite>().StopAnim();	
 		}
 	}
 	
 	public void OnTimerFilled() {
-		((PackedSprite)GetComponent<PackedSprite>()).PlayAnim(1);
+		GetComponent<PackedSprite>().PlayAnim(1);
 	}
 }

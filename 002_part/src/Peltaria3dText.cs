@@ -91,11 +91,11 @@ public class Firebrand3dText : MonoBehaviour
         generatedCollider = gameObject.GetComponent<BoxCollider> ();
 
         if (!generatedTextMesh) {
-            generatedTextMesh = (TextMesh)gameObject.AddComponent<TextMesh> ();
+            generatedTextMesh = gameObject.AddComponent<TextMesh> ();
         }
 
         if (!generatedRenderer) {
-            generatedRenderer = (MeshRenderer)gameObject.AddComponent<MeshRenderer> ();
+            generatedRenderer = gameObject.AddComponent<MeshRenderer> ();
         }
 
         // Runs before the collider is added, so the BoxCollider can size itself to the text mesh
@@ -202,8 +202,8 @@ public class Firebrand3dText : MonoBehaviour
         shadow.transform.localScale = new Vector3 (1f, 1f, 1f);
         shadow.transform.localRotation = new Quaternion (0, 0, 0, 1);
 
-        TextMesh ySTextMesh = (TextMesh)shadow.AddComponent<TextMesh> ();
-        MeshRenderer ySRenderer = (MeshRenderer)shadow.AddComponent<MeshRenderer> ();
+        TextMesh ySTextMesh = shadow.AddComponent<TextMesh> ();
+        MeshRenderer ySRenderer = shadow.AddComponent<MeshRenderer> ();
 
         ySTextMesh.text = generatedTextMesh.text;
         ySTextMesh.offsetZ = 0f;

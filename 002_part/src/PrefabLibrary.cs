@@ -331,7 +331,7 @@ public static class PrefabLibrary {
     /// The index is a raw int, so callers must keep it between 0 and 35.
     /// </summary>
     public static GameObject GetStickerPrefabs(int stickerIndex) {
-        return stickerPrefabs[(int)stickerIndex];
+        return stickerPrefabs[stickerIndex];
     }
 
     public static GameObject GetGameTimerPrefab() {

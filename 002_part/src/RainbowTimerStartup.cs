@@ -78,7 +78,7 @@ public class RainbowTimerStartup : MonoBehaviour
 	
 	void OnLoadEffectComplete() {
 		// The fill does not start while the match help screen is open.
-		if((GameObject)GameObject.Find("MatchHelpGUI") == null)
+		if(GameObject.Find("MatchHelpGUI") == null)
 		{
 			bStart = true;
 			AudioManager.PlaySFX(AudioClipEnum.SFX_timer_fill, 0, true);

@@ -20,7 +20,7 @@ public class StickerInputManager : MonoBehaviour {
 		{
 			if(touch.phase == FirebrandTouchPhase.Ended)
 			{
-				GameManager.StickerManager.ProcessSticker(base.gameObject);
+				GameManager.StickerManager.ProcessSticker(gameObject);
 			}
 		}
 		
@@ -34,16 +34,16 @@ public class StickerInputManager : MonoBehaviour {
 					if(touch.phase == FirebrandTouchPhase.Began && StickerEditor.selectedStickers.Count == 0)
 					{
 						isManipulatingSticker = true;
-						originalPosition = base.gameObject.transform.localPosition;				
-						StickerEditor.HandleTouchProcess(base.gameObject);
+						originalPosition = gameObject.transform.localPosition;				
+						StickerEditor.HandleTouchProcess(gameObject);
 					}	
-				    else if(touch.phase == FirebrandTouchPhase.Ended && StickerEditor.selectedStickers.Contains(base.gameObject))
+				    else if(touch.phase == FirebrandTouchPhase.Ended && StickerEditor.selectedStickers.Contains(gameObject))
 					{
 						isManipulatingSticker = false;
 						
-						if(Mathf.Abs(originalPosition.x - base.gameObject.transform.localPosition.x) < inputTolerance &&base.gameObject.transform.parent != GameObject.Find("StickersOnField").transform)	
-							base.gameObject.transform.localPosition = originalPosition;
-						else if(base.gameObject.transform.parent != GameObject.Find("StickersOnField").transform) 
+						if(Mathf.Abs(originalPosition.x - gameObject.transform.localPosition.x) < inputTolerance &&gameObject.transform.parent != GameObject.Find("StickersOnField").transform)	
+							gameObject.transform.localPosition = originalPosition;
+						else if(gameObject.transform.parent != GameObject.Find("StickersOnField").transform) 
 						{
 							StickerEditor.SetCurrentMode(StickerEditorModeEnum.None);
 							StickerEditor.HandleTouchProcess(StickerEditor.selectedStickers[0]);
@@ -53,22 +53,22 @@ public class StickerInputManager : MonoBehaviour {
 						StickerEditor.RemoveFromSelection(StickerEditor.selectedStickers[0]);
 						GameObject.Find("OptionsMenu").GetComponent<OptionsButtonInputProcessor>().MoveIntoScene();
 					} 
-					else if(StickerEditor.selectedStickers.Count > 0 && touch.phase == FirebrandTouchPhase.Moved && !StickerEditor.selectedStickers.Contains(base.gameObject) && base.gameObject.transform.parent != GameObject.Find("EditorPanel").transform)
+					else if(StickerEditor.selectedStickers.Count > 0 && touch.phase == FirebrandTouchPhase.Moved && !StickerEditor.selectedStickers.Contains(gameObject) && gameObject.transform.parent != GameObject.Find("EditorPanel").transform)
 					{
-						if(base.gameObject.transform.localPosition.z <= StickerEditor.selectedStickers[0].transform.localPosition.z) {
-							StickerEditor.UpdateLayer(base.gameObject);
+						if(gameObject.transform.localPosition.z <= StickerEditor.selectedStickers[0].transform.localPosition.z) {
+							StickerEditor.UpdateLayer(gameObject);
 						}
 					}
 					break;
 				
 				case StickerEditorModeEnum.Erase:
-					if(touch.phase == FirebrandTouchPhase.Began && base.gameObject.transform.parent == GameObject.Find("StickersOnField").transform) {
-						StickerEditor.HandleTouchProcess(base.gameObject);
+					if(touch.phase == FirebrandTouchPhase.Began && gameObject.transform.parent == GameObject.Find("StickersOnField").transform) {
+						StickerEditor.HandleTouchProcess(gameObject);
 					} 
-					else if(touch.phase == FirebrandTouchPhase.Ended && base.gameObject.transform.parent == GameObject.Find("StickersOnField").transform && StickerEditor.selectedStickers.Count > 0) {
+					else if(touch.phase == FirebrandTouchPhase.Ended && gameObject.transform.parent == GameObject.Find("StickersOnField").transform && StickerEditor.selectedStickers.Count > 0) {
 						StickerEditor.AddBackToList(StickerEditor.selectedStickers[0]);
 						StickerEditor.SaveStickersCurrentlyOnField();
-					} else if (base.gameObject.transform.parent == GameObject.Find("EditorPanel").transform && touch.phase == FirebrandTouchPhase.Began) {
+					} else if (gameObject.transform.parent == GameObject.Find("EditorPanel").transform && touch.phase == FirebrandTouchPhase.Began) {
 						GameObject.Find("MoveButton").GetComponent<MoveButtonInputProcessor>().SetCurrentIcon();
 						StickerEditor.SetCurrentMode(StickerEditorModeEnum.Move);
 					}
@@ -76,10 +76,10 @@ public class StickerInputManager : MonoBehaviour {
 					
 				default:// includes rotation & scaling
 					if((touch.phase == FirebrandTouchPhase.Stationary || touch.phase == FirebrandTouchPhase.Moved) && 
-						base.gameObject.transform.parent != GameObject.Find("EditorPanel").transform) { // exclude any sticker in the panel
-							StickerEditor.HandleTouchProcess(base.gameObject);	
+						gameObject.transform.parent != GameObject.Find("EditorPanel").transform) { // exclude any sticker in the panel
+							StickerEditor.HandleTouchProcess(gameObject);	
 					}
-					else if(base.gameObject.transform.parent == GameObject.Find("EditorPanel").transform && touch.phase == FirebrandTouchPhase.Began) {
+					else if(gameObject.transform.parent == GameObject.Find("EditorPanel").transform && touch.phase == FirebrandTouchPhase.Began) {
 						GameObject.Find("MoveButton").GetComponent<MoveButtonInputProcessor>().SetCurrentIcon();
 						StickerEditor.SetCurrentMode(StickerEditorModeEnum.Move);
 					}
@@ -90,7 +90,7 @@ public class StickerInputManager : MonoBehaviour {
 			// field.
 			if(touch.phase == FirebrandTouchPhase.Ended || touch.phase == FirebrandTouchPhase.Canceled)
 			{
-				if(StickerEditor.selectedStickers.Contains(base.gameObject))
+				if(StickerEditor.selectedStickers.Contains(gameObject))
 				{
 					StickerEditor.RemoveFromSelection(StickerEditor.selectedStickers[0]);	
 					GameObject.Find("OptionsMenu").GetComponent<OptionsButtonInputProcessor>().MoveIntoScene();
