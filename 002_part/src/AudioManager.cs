@@ -78,10 +78,10 @@ public static class AudioManager
 		
 		audioSourceMusic	= CreateAudioSourceMusic();
 		
-		audioSourcesSFX		= new AudioSource[ 27 ];
+		audioSourcesSFX		= new AudioSource[ (int) AudioClipEnum.NumAudioClipEnums ];
 		audioSourceErrorBuzz	= CreateAudioSourceErrorBuzz();
 		
-		sfxPauseStates		= new bool[ 27 ];
+		sfxPauseStates		= new bool[ (int) AudioClipEnum.NumAudioClipEnums ];
 		
 		muted				= false;
 	}
@@ -451,7 +451,7 @@ public static class AudioManager
 	/// </summary>
 	private static AudioSource CreateAudioSource( AudioClipEnum audioEnum, bool isLooping, int priority )
 	{
-		AudioClip audioClip = ( (int) audioEnum < 27 ) ? audioLibrary.GetAudioClip( audioEnum ) : null;
+		AudioClip audioClip = ( (int) audioEnum < (int) AudioClipEnum.NumAudioClipEnums ) ? audioLibrary.GetAudioClip( audioEnum ) : null;
 		
 		return CreateAudioSource( audioClip, isLooping, priority );
 	}

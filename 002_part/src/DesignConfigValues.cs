@@ -56,10 +56,7 @@ public static class DesignConfigValues
 
     public static bool drawSpecialTiles = true;
     public static bool drawTilesRandomly = true;
-    /// <summary>
-    /// Seeded from the large-screen drag threshold, so it starts at 20.
-    /// </summary>
-    public static float drawProbabilityIncrease = fingerDragMagnitudeTillTileSlide_LargeScreen;
+    public static float drawProbabilityIncrease = 20.0f;
     /// <summary>
     /// Defaults to the large-screen value. Since it is a static field, other code can switch it to
     /// the small-screen value of 12.
@@ -110,9 +107,8 @@ public static class DesignConfigValues
         levelConfigValuesDictionary[String.Format("Family_{0}", SpecialTileDeckManager.TileFamilyEnum.CupcakeBerry) + "_Level1"] = 1;
         
         //  How much delay before harmful tile triggers
-        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level1"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
-        // Uses the same 12 as the line above.
-        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level1"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
+        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level1"] = 12.0f;
+        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level1"] = 12.0f;
         levelConfigValuesDictionary["TimeTillThiefTeddySteals_Level1"] = 6.0f;
         
         //-----
@@ -167,8 +163,8 @@ public static class DesignConfigValues
         levelConfigValuesDictionary[String.Format("Family_{0}", SpecialTileDeckManager.TileFamilyEnum.CupcakeBerry) + "_Level2"] = 1;
         
         //  How much delay before harmful tile triggers
-        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level2"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
-        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level2"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
+        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level2"] = 12.0f;
+        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level2"] = 12.0f;
         levelConfigValuesDictionary["TimeTillThiefTeddySteals_Level2"] = 6.0f;
         
         //-----
@@ -222,8 +218,8 @@ public static class DesignConfigValues
         levelConfigValuesDictionary[String.Format("Family_{0}", SpecialTileDeckManager.TileFamilyEnum.CupcakeBerry) + "_Level3"] = 1;
         
         //  How much delay before harmful tile triggers
-        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level3"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
-        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level3"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
+        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level3"] = 12.0f;
+        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level3"] = 12.0f;
         levelConfigValuesDictionary["TimeTillThiefTeddySteals_Level3"] = 6.0f;
         
         //-----
@@ -278,8 +274,8 @@ public static class DesignConfigValues
         levelConfigValuesDictionary[String.Format("Family_{0}", SpecialTileDeckManager.TileFamilyEnum.CupcakeBerry) + "_Level4"] = 1;
         
         //  How much delay before harmful tile triggers
-        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level4"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
-        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level4"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
+        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level4"] = 12.0f;
+        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level4"] = 12.0f;
         levelConfigValuesDictionary["TimeTillThiefTeddySteals_Level4"] = 6.0f;
         
         //-----
@@ -332,8 +328,8 @@ public static class DesignConfigValues
         levelConfigValuesDictionary[String.Format("Family_{0}", SpecialTileDeckManager.TileFamilyEnum.CupcakeBerry) + "_Level5"] = 3;
         
         //  How much delay before harmful tile triggers
-        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level5"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
-        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level5"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
+        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level5"] = 12.0f;
+        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level5"] = 12.0f;
         levelConfigValuesDictionary["TimeTillThiefTeddySteals_Level5"] = 6.0f;
 
         //-----
@@ -388,8 +384,8 @@ public static class DesignConfigValues
         levelConfigValuesDictionary[String.Format("Family_{0}", SpecialTileDeckManager.TileFamilyEnum.CupcakeBerry) + "_Level6"] = 3;
         
         //  How much delay before harmful tile triggers
-        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level6"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
-        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level6"] = fingerDragMagnitudeTillTileSlide_SmallScreen;
+        levelConfigValuesDictionary["TimeTillBlueHeartDeath_Level6"] = 12.0f;
+        levelConfigValuesDictionary["TimeTillStormCloudExpel_Level6"] = 12.0f;
         levelConfigValuesDictionary["TimeTillThiefTeddySteals_Level6"] = 6.0f;
         
         //-----

@@ -52,7 +52,7 @@ using UnityEngine;
         masterSceneObject = GameObject.Find("MasterSceneObject");
         // Each parent must exist in the scene when the class is first touched, or the loops over
         // this array fail on a null entry.
-        gameStageParentObjects = new GameObject[3];
+        gameStageParentObjects = new GameObject[(int)GameStageParentObjectEnum.Max];
         gameStageParentObjects[(int)GameStageParentObjectEnum.GuiParentObject] = GameObject.Find("GuiParent");
         gameStageParentObjects[(int)GameStageParentObjectEnum.GuiOverlayParentObject] = GameObject.Find("GuiOverlayParent");
         gameStageParentObjects[(int)GameStageParentObjectEnum.PuzzleParentObject] = GameObject.Find("PuzzleParent");

@@ -384,7 +384,7 @@ public abstract class GameTileBase {
 		currentIndex = _toIndex;//if we are tracking indexes we will need to update that too
 		iTween.MoveTo(tileObject, iTween.Hash(
 			"position",				_toLocation,
-			"speed",				950f,
+			"speed",				DesignConfigValues.tileMoveSpeed,
 			"easetype",				iTween.EaseType.linear,
 			"oncompletetarget",		TileObject,
 			"oncomplete",			"BehaviorOnMoveComplete",

@@ -189,7 +189,7 @@ public class GameTileSpecial : GameTileBase
 			{
 				// Levels are capped at 3; zero or negative values and tiles that do not level up
 				// are ignored, and the name is rebuilt so a save keeps the new level.
-				tileLevel = Mathf.Min(value, 3);
+				tileLevel = Mathf.Min(value, DesignConfigValues.tileMaxLevel);
 				tileObject.name = string.Format("{0}_{1}_{2}", type.ToString(), specialTileType.ToString(), tileLevel);
 			}
 		}

@@ -39,7 +39,7 @@ public class Launcher
 			launchAreaTiles.Add(null);
 		}
 
-		// The speed is stored here but no shown code reads it.
+		// Nothing reads this speed.
 		LaunchUpdateSpeed = 950f;
 		pen = new HoldingPen();
 		pen.drawRandom = (DesignConfigValues.drawTilesRandomly);
@@ -102,16 +102,16 @@ public class Launcher
 	{
 		Vector3 tileInitialPos = GameObject.Find("LauncherLocation").transform.localPosition;
 		// Slide initial spawn over by a number of tiles equal to 4 - columns
-		tileInitialPos.x+= ((4 - Puzzle.PlayField.GridSize.x) * 36);
+		tileInitialPos.x+= ((4 - Puzzle.PlayField.GridSize.x) * Puzzle.PuzzleGridTileSideLength);
 
 		Vector2 preDestination = new Vector2();
-		preDestination.y = (float)Puzzle.PlayField.GridSize.y;
+		preDestination.y = Puzzle.PlayField.GridSize.y;
 
 		GameTileBase tempTile;
 		for (int ind = 0; ind < launchAreaTiles.Count; ind++)
 		{
 			// Advanced before the null check so every slot keeps its own x position.
-			tileInitialPos.x+= 36;
+			tileInitialPos.x+= Puzzle.PuzzleGridTileSideLength;
 
 			if (launchAreaTiles[ind] != null)
 			{

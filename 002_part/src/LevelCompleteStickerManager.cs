@@ -265,7 +265,7 @@ public class LevelCompleteStickerManager {
 		
 		// The achievement unlocks once 36 or more stickers are saved, and this is checked on every
 		// call.
-		if(GameSaveManager.WhatStickersAreUnlocked().Count >= 36)
+		if(GameSaveManager.WhatStickersAreUnlocked().Count >= (int)StickerEnum.NumStickerEnums)
 		{
 			OpenFeintGameLogicManager.UnlockAchievement(OpenFeintAchievementEnum.GotAllStickers);
 		}

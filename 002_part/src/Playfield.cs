@@ -165,8 +165,8 @@ public partial class Playfield {
 		_currentTile.CurrentIndex = _currentTile.ProperIndex;
 		
 		//Put the tile in its final location on the playfield
-		tmp.x = GameObject.Find("LauncherLocation").transform.position.x + (_currentTile.CurrentIndex.x * 36.0f) + 36.0f;
-		tmp.y = ( 36.0f * _currentTile.CurrentIndex.y ) - GameObject.Find("LauncherLocation").transform.position.y + tileGridOffsetForClassicMode;
+		tmp.x = GameObject.Find("LauncherLocation").transform.position.x + (_currentTile.CurrentIndex.x * Puzzle.PuzzleGridTileSideLength) + Puzzle.PuzzleGridTileSideLength;
+		tmp.y = ( Puzzle.PuzzleGridTileSideLength * _currentTile.CurrentIndex.y ) - GameObject.Find("LauncherLocation").transform.position.y + tileGridOffsetForClassicMode;
 		tmp.z = 0.0f;
 		_currentTile.TileObject.transform.localPosition = tmp;
 		AddTileToGrid(_currentTile, _currentTile.CurrentIndex);
@@ -243,11 +243,11 @@ public partial class Playfield {
 				missingClassicTile.y = tmp2.y;
 				
 				// Put the tile in the correct spot starting with the launcher location (off-screen)
-				tmp.x = GameObject.Find("LauncherLocation").transform.position.x + (_currentTile.CurrentIndex.x * 36.0f) + 36.0f;
+				tmp.x = GameObject.Find("LauncherLocation").transform.position.x + (_currentTile.CurrentIndex.x * Puzzle.PuzzleGridTileSideLength) + Puzzle.PuzzleGridTileSideLength;
 				// Same cell-to-scene mapping as in SetupClasicModeTiles: 36 units per cell, x
 				// shifted one cell right of the launcher. For example, index (2,1) gives x =
 				// launcher.x + 108.
-				tmp.y = ( 36.0f * _currentTile.CurrentIndex.y ) - GameObject.Find("LauncherLocation").transform.position.y + tileGridOffsetForClassicMode;
+				tmp.y = ( Puzzle.PuzzleGridTileSideLength * _currentTile.CurrentIndex.y ) - GameObject.Find("LauncherLocation").transform.position.y + tileGridOffsetForClassicMode;
 				
 				_currentTile.TileObject.transform.localPosition = tmp;
 				
@@ -402,7 +402,7 @@ public partial class Playfield {
 						
 			// The scene target is the index change scaled by 36 units per cell and added to the
 			// current position. Two cells to the right gives +72 on x.
-			_visualTileScenePos = (Vector3)(destinationIndex-beginningIndex) * 36.0f + _selectedTile.TileObject.transform.localPosition;
+			_visualTileScenePos = (Vector3)(destinationIndex-beginningIndex) * DesignConfigValues.tileGridMoveDistance + _selectedTile.TileObject.transform.localPosition;
 
 			// If puzzle is Story then execute instant tile move
 			if( GamePuzzleModeEnum.Story == Puzzle.PuzzleMode ) {
@@ -572,7 +572,7 @@ public partial class Playfield {
 		
 		if( playFieldComplete ) {
 			if( GamePuzzleModeEnum.Story == Puzzle.PuzzleMode ) {
-				Puzzle.ITextManager.AddIncidentalFloatingText( String.Format("+{0}", 3000), _scoreSpawnLoc, Vector3.up * 36.0f, 1.0f, ( 3.0f * Firebrand3dText.UniversalFontScale ), 0.0f );
+				Puzzle.ITextManager.AddIncidentalFloatingText( String.Format("+{0}", DesignConfigValues.onPuzzleComplete), _scoreSpawnLoc, Vector3.up * 36.0f, 1.0f, ( 3.0f * Firebrand3dText.UniversalFontScale ), 0.0f );
 			}
 		}
 		
@@ -841,7 +841,7 @@ public partial class Playfield {
 				tileLevel = _colliderTile.TileLevel + _collidedAgainst.TileLevel;
 			
 				// If either of the tiles is of level three, we do not allow them to collide with one another
-				if( _collidedAgainst.TileLevel >= 3 || _colliderTile.TileLevel >= 3 ) {
+				if( _collidedAgainst.TileLevel >= DesignConfigValues.tileMaxLevel || _colliderTile.TileLevel >= DesignConfigValues.tileMaxLevel ) {
 					AudioManager.PlaySFX(AudioClipEnum.SFX_tile_donk);
 					return;
 				}
@@ -1190,7 +1190,7 @@ public partial class Playfield {
 	// This returns the sceneGraphPositoin of the origin gamtiel at indexLocation
 	public static Vector3 GetPhysicalLocationFromIndex(Vector2 _index, float _gridY)
 	{
-		Vector3 returnVec = GameObject.Find("LauncherLocation").transform.localPosition;
+		Vector3 launcherPos = GameObject.Find("LauncherLocation").transform.localPosition;
 		
 		//_index now represents the location of the origin of the tile
 		//  which means we have to normalize _index to the origin of
@@ -1203,8 +1203,8 @@ public partial class Playfield {
 		normalVec.x++;
 		normalVec.y++;
 		
-		originVec.x = returnVec.x + (normalVec.x * 36.0f);
-		originVec.y = returnVec.y - ((_gridY - normalVec.y) * 36.0f);
+		originVec.x = launcherPos.x + (normalVec.x * Puzzle.PuzzleGridTileSideLength);
+		originVec.y = launcherPos.y - ((_gridY - normalVec.y) * Puzzle.PuzzleGridTileSideLength);
 	
 		return originVec;
 	}

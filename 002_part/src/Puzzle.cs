@@ -444,8 +444,8 @@ public class Puzzle
         if(_adjustmentValue != 0)
         {
             //Amount of points player needs to get in order to get more time.
-            int     pointsNeededToGetMoreTime = 1500; 
-            float   timeToAddToTimer = 30.0f;
+            int     pointsNeededToGetMoreTime = DesignConfigValues.scoreThresholdTillTimeBonus; 
+            float   timeToAddToTimer = DesignConfigValues.timeBonus;
     
             int   timeFactor;
             
@@ -487,8 +487,8 @@ public class Puzzle
         if(_adjustmentValue != 0)
         {
             //Amount of points player needs to get in order to get more time.
-            int     pointsNeededToGetMoreTime   = 1500; 
-            float   timeToAddToTimer            = 30.0f;
+            int     pointsNeededToGetMoreTime   = DesignConfigValues.scoreThresholdTillTimeBonus; 
+            float   timeToAddToTimer            = DesignConfigValues.timeBonus;
     
             int     timeFactor, timeChangedFactor;            
             timeFactor = gameScore / pointsNeededToGetMoreTime;
@@ -674,7 +674,7 @@ public class Puzzle
 
         if(PuzzleMode == GamePuzzleModeEnum.Story)
         {
-            AdjustScore(3000);
+            AdjustScore(DesignConfigValues.onPuzzleComplete);
         }
 
         LevelSelectNagScreenManager.CanShowPopup = true;

@@ -383,7 +383,7 @@ public class StickerEditor : MonoBehaviour {
 		int stickerIndex = 0;
 		Vector3 returnValue = Vector3.zero;
 		
-		for(int i = 0; i < 36; i++)
+		for(int i = 0; i < (int)StickerEnum.NumStickerEnums; i++)
 		{
 			if(_sticker.name == PrefabLibrary.GetStickerPrefabs(i).name + "(Clone)") {
 				stickerIndex = i;
@@ -419,7 +419,7 @@ public class StickerEditor : MonoBehaviour {
 		{
 			objectsOnField[i] = GameObject.Find("StickersOnField").transform.GetChild(i).gameObject;
 			
-			for(int j = 0; j < 36; j++) 
+			for(int j = 0; j < (int)StickerEnum.NumStickerEnums; j++) 
 			{
 				if(objectsOnField[i].name == PrefabLibrary.GetStickerPrefabs(j).name + "(Clone)") 
 				{

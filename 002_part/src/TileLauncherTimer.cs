@@ -14,7 +14,7 @@ public class TileLauncherTimer : MonoBehaviour {
 				// off.
 				if(timeTillNextLaunch <= 0) {
 					Puzzle.PushTileFromLauncher();
-					timeTillNextLaunch = 3.0f;
+					timeTillNextLaunch = DesignConfigValues.intervalBetweenTileLaunches;
 				}
 	        }
 		}
@@ -23,7 +23,7 @@ public class TileLauncherTimer : MonoBehaviour {
 	public void Init() {
 		// The first launch happens 2 seconds after Init plus the 3 second countdown, 5 seconds in
 		// all.
-		Invoke("StartTimer", 2f);
+		Invoke("StartTimer", DesignConfigValues.timeUntilFirstTileLaunch);
 	}
 	
 	public void PauseTimer(bool active) {
@@ -32,6 +32,6 @@ public class TileLauncherTimer : MonoBehaviour {
 	
 	void StartTimer() {
 		isActive = true;
-		timeTillNextLaunch = 3.0f;
+		timeTillNextLaunch = DesignConfigValues.intervalBetweenTileLaunches;
 	}
 }

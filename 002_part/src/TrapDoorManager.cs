@@ -29,7 +29,7 @@ public class TrapDoorManager{
 	
 	const int PLAY_MODE = 0;
 		
-	static int numberOfRandomAnimatingClouds = 1;
+	static int numberOfRandomAnimatingClouds = DesignConfigValues.numberOfRandomCloudsAnimating;
 	
 	static float animationFPS = 5.0f;
 	
