@@ -159,13 +159,13 @@ public static class Globals
 
         if (0.9m <= ratio && ratio <= 1.1m) { r = AspectRatioEnum.Aspect1by1; }
 
-        if (1.2333333333333333333333333333m <= ratio && ratio <= 1.4333333333333333333333333333m) { r = AspectRatioEnum.Aspect4by3; }
+        if (4m / 3m - 0.1m <= ratio && ratio <= 4m / 3m + 0.1m) { r = AspectRatioEnum.Aspect4by3; }
 
         if (1.4m <= ratio && ratio <= 1.6m) { r = AspectRatioEnum.Aspect3by2; }
 
         if (1.55m < ratio && ratio <= 1.7m) { r = AspectRatioEnum.Aspect16by10; }
 
-        if (1.6777777777777777777777777778m <= ratio && ratio <= 1.8777777777777777777777777778m) { r = AspectRatioEnum.Aspect16by9; }
+        if (16m / 9m - 0.1m <= ratio && ratio <= 16m / 9m + 0.1m) { r = AspectRatioEnum.Aspect16by9; }
 
         return r;
     }
