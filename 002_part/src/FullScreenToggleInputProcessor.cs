@@ -57,8 +57,7 @@ public class FullScreenToggleInputProcessor : MonoBehaviour
             fullText.SetNonLocalizableText(newText);
 		}
 		// Saves the mode actually in effect, so the save follows what Screen reports.
-		bool currentScreenScheme = Screen.fullScreen;
-		GameSaveManager.SetFullScreen(currentScreenScheme);
+		GameSaveManager.SetFullScreen(Screen.fullScreen);
 	}
 	
 	void ExecuteButtonAction()

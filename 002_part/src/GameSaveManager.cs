@@ -671,8 +671,7 @@ public class GameSaveManager : MonoBehaviour
     
     public static bool		IsAudioMuted()
     {
-        bool isMuted = savedGameData.isAudioPaused;
-        return isMuted;
+        return savedGameData.isAudioPaused;
     }
     
     // Pass in level
@@ -754,25 +753,21 @@ public class GameSaveManager : MonoBehaviour
     {
         // This returns the stored list itself, not a copy, so a caller that changes it changes the
         // save data too.
-        List<StickerEnum> currentStickersOnField = savedGameData.stickersOnField;
-        return currentStickersOnField;        
+        return savedGameData.stickersOnField;
     }
     
     public static List<float[]>	WhatAreEditorStickersPositions()
     {
-        List<float []> stickerPositions = savedGameData.stickersOnFieldPosition;
-        return stickerPositions;
+        return savedGameData.stickersOnFieldPosition;
     }
     
     public static List<float []>	WhatAreEditorStickersScales()
     {
-        List<float []> stickerScales = savedGameData.stickersOnFieldScale;
-        return stickerScales;
+        return savedGameData.stickersOnFieldScale;
     }
         public static List<float []>	WhatAreEditorStickersRotations()
     {
-        List<float []> stickerRotations = savedGameData.stickersOnFieldRotation;
-        return stickerRotations;
+        return savedGameData.stickersOnFieldRotation;
     }
     
     public static bool IsSavedWithFullScreen()
