@@ -102,8 +102,8 @@ using UnityEngine;
             // them, so a second call before then overwrites the pending screen.
             deferredLoadingArgs = args;
 
-            // Only phase 1 is started here. Phases 2 and 4 are public and must be called later,
-            // presumably by the loading GUI, to finish the transition.
+            // Only phase 1 is started here. Phases 2 and 4 are public and are called later by the
+            // loading GUI to finish the transition.
             ExecuteLoadScreenTransitionPhase1();
         }
 

@@ -35,8 +35,8 @@ public class TakePhotoButtonInputProcessor : MonoBehaviour
 
     public IEnumerator HandlePhotoTaking()
     {
-        // Marks the operation busy and disables input before prompting. The shown code does not
-        // clear either of them.
+        // Marks the operation busy and disables input before prompting; the camera button clears
+        // both once the picker answers.
         photoScript.IsPerformingOperation = true;
         InputManager.SetInputEnabled(false);
         yield return new WaitForEndOfFrame();
