@@ -12,19 +12,18 @@ public class ButtonAppearer : MonoBehaviour
     /// Scales the button to Vector3.forward, which is zero on x and y, then plays its tween. This
     /// happens only when the flag is true and ShouldAppear has not set isAppeared.
     /// </summary>
-    public void SetIsAppeared(bool _shouldNotAppear)
+    public void SetIsAppeared(bool _shouldAppear)
     {
-        if (_shouldNotAppear && !isAppeared)
+        if (_shouldAppear && !isAppeared)
         {
             gameObject.transform.localScale = Vector3.forward;
             gameObject.GetComponent<ITweenBuddy>().CallITweenFunction();
         }
     }
 
-    public void ShouldAppear(bool _toLogicalAnd)
+    public void ShouldAppear(bool _hasAppeared)
     {
-        // This just stores the argument.
-        isAppeared = (true && _toLogicalAnd);
+        isAppeared = _hasAppeared;
     }
 
     public void Appear()

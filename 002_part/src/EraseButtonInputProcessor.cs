@@ -166,7 +166,7 @@ public class PostFacebookInputProcessor : MonoBehaviour
 {
 	private CameraButtonInputProcessor etceteraObject;
 	private FacebookIntegration peldelinFBIntegration;
-	private WWW oatuh;
+	private WWW oauth;
 	
 	private void Start()
 	{

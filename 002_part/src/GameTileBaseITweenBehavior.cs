@@ -26,8 +26,8 @@ public class GameTileBaseITweenBehavior : MonoBehaviour {
 				{
 					// Basic tiles shed child objects before being reused from the pen; other types
 					// are destroyed.
-					int num = controlledTile.TileObject.transform.GetChildCount();
-					for (int i = 0; i<num; i++){
+					int childCount = controlledTile.TileObject.transform.GetChildCount();
+					for (int i = 0; i<childCount; i++){
 						Destroy(controlledTile.TileObject.transform.GetChild(i).gameObject);
 					}
 					

@@ -112,16 +112,16 @@ public class GameTileSpecial : GameTileBase
 			Debug.Log(text);
 		}
 
-		int debugLvl;
+		int parsedLevel;
 
 		if (type == TileTypeEnum.Special)
 		{
 
 			// The level is only restored for Special tiles; other types keep the default set by
 			// the base, and an unparsable level is left untouched.
-			if (int.TryParse(splitString[2], out debugLvl))
+			if (int.TryParse(splitString[2], out parsedLevel))
 			{
-				tileLevel = debugLvl;
+				tileLevel = parsedLevel;
 			}
 		}
 

@@ -70,9 +70,9 @@ public class MatchHelpGUI : MonoBehaviour
 		location.z = GameManager.GetGameStageParentObject(
 			GameStageParentObjectEnum.GuiOverlayParentObject)
 			.transform.position.z;
-		ITweenBuddy[] allChildrenTweens = GetComponents<ITweenBuddy>();
+		ITweenBuddy[] tweens = GetComponents<ITweenBuddy>();
 		gameObject.transform.position = location;
-		foreach(ITweenBuddy iTweenObject in allChildrenTweens)
+		foreach(ITweenBuddy iTweenObject in tweens)
 		{
 			iTweenObject.CallITweenFunction();
 		}

@@ -60,8 +60,8 @@ public class Firebrand3dText : MonoBehaviour
     /// </summary>
     static private List<Material> materialList = new List<Material> ();
     /// <summary>
-    /// Stored and exposed through UniversalFontScale. The code shown here never reads it, and
-    /// neither does doNotApplyUniversalScale.
+    /// Stored and exposed through UniversalFontScale. Nothing in this class reads it, and nothing
+    /// reads doNotApplyUniversalScale.
     /// </summary>
     static private float universalSizeScaleBy = 1f;
 
@@ -202,28 +202,28 @@ public class Firebrand3dText : MonoBehaviour
         shadow.transform.localScale = new Vector3 (1f, 1f, 1f);
         shadow.transform.localRotation = new Quaternion (0, 0, 0, 1);
 
-        TextMesh ySTextMesh = shadow.AddComponent<TextMesh> ();
-        MeshRenderer ySRenderer = shadow.AddComponent<MeshRenderer> ();
+        TextMesh shadowTextMesh = shadow.AddComponent<TextMesh> ();
+        MeshRenderer shadowRenderer = shadow.AddComponent<MeshRenderer> ();
 
-        ySTextMesh.text = generatedTextMesh.text;
-        ySTextMesh.offsetZ = 0f;
-        ySTextMesh.characterSize = 1f;
-        ySTextMesh.lineSpacing = lineSpacing;
-        ySTextMesh.anchor = generatedTextMesh.anchor;
-        ySTextMesh.alignment = TextAlignment.Left;
-        ySTextMesh.tabSize = 4f;
-        ySTextMesh.fontSize = 0;
-        ySTextMesh.fontStyle = FontStyle.Normal;
-        ySTextMesh.font = font;
+        shadowTextMesh.text = generatedTextMesh.text;
+        shadowTextMesh.offsetZ = 0f;
+        shadowTextMesh.characterSize = 1f;
+        shadowTextMesh.lineSpacing = lineSpacing;
+        shadowTextMesh.anchor = generatedTextMesh.anchor;
+        shadowTextMesh.alignment = TextAlignment.Left;
+        shadowTextMesh.tabSize = 4f;
+        shadowTextMesh.fontSize = 0;
+        shadowTextMesh.fontStyle = FontStyle.Normal;
+        shadowTextMesh.font = font;
 
-        ySRenderer.castShadows = false;
-        ySRenderer.receiveShadows = false;
+        shadowRenderer.castShadows = false;
+        shadowRenderer.receiveShadows = false;
         // Uses the same font+colour cache as the main text, so shadows of one colour share a
         // material; with no font assigned, the renderer keeps its material as the main text does.
         if (font) {
-            ySRenderer.sharedMaterial = FindExistingFontMaterial (font, dropShadow.dropShadowColor);
-            if (!ySRenderer.sharedMaterial) {
-                ySRenderer.sharedMaterial = CreateNewFontMaterial (font, dropShadow.dropShadowColor);
+            shadowRenderer.sharedMaterial = FindExistingFontMaterial (font, dropShadow.dropShadowColor);
+            if (!shadowRenderer.sharedMaterial) {
+                shadowRenderer.sharedMaterial = CreateNewFontMaterial (font, dropShadow.dropShadowColor);
             }
         }
 

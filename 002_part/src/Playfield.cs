@@ -515,7 +515,7 @@ public partial class Playfield {
 	public float CollapseAllTilesOnPlayfield()
 	{
 		float delayTime = 0.0f;
-		float waitTime = 300f;
+		float dropDistance = 300f;
 		GameTileBase currentTile;
 		Vector3 moveToTilePos;
 		int tilesFound;
@@ -541,9 +541,9 @@ public partial class Playfield {
 					path[0] = moveToTilePos;
 					//Middle coordinates (this will move the object up on the screen)
 					moveToTilePos.x *= 2.0f;
-					// The second point of the path drops the tile by waitTime - 36 = 264 units
+					// The second point of the path drops the tile by dropDistance - 36 = 264 units
 					// below the start.
-					moveToTilePos.y -= (waitTime - 36.0f);
+					moveToTilePos.y -= (dropDistance - 36.0f);
 					path[1] = moveToTilePos;
 					
 					iTween.MoveTo(currentTile.TileObject, iTween.Hash("path", path, "time", 1.5f, "easetype", iTween.EaseType.linear, "delay", delayTime));
@@ -1018,10 +1018,10 @@ public partial class Playfield {
 			minTileIndex.x = 0;
 			maxTileIndex.x = gridSize.x - 1;
 			// The row comes from the y of the index; both index copies hold the same y.
-			int columnToTest = (int)maxTileIndex.y;
+			int rowToTest = (int)maxTileIndex.y;
 			for( int x = (int)minTileIndex.x; x <= (int)maxTileIndex.x; ++x ) {
-				if( tileGrid[x, columnToTest] != null ) {
-					horizontallyColinearTiles.Add( tileGrid[x, columnToTest] );
+				if( tileGrid[x, rowToTest] != null ) {
+					horizontallyColinearTiles.Add( tileGrid[x, rowToTest] );
 				}
 			}
 			// now that all the tiles within the rectangle of perceived colinearity have been added, I strike down the tile that the search originated from

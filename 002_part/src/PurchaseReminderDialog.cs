@@ -7,13 +7,13 @@ public class PurchaseReminderDialog : MonoBehaviour
 	private string featureList;
 	
 	void Start () {
+		string[] featureKeys;
 		string[] features;
-		string[] featurePrefixes;
 		
-		LocalizationManager.GetStringsWithKeyPrefix("GUI_NagPopUp_Feature", out features, out featurePrefixes, false);
+		LocalizationManager.GetStringsWithKeyPrefix("GUI_NagPopUp_Feature", out featureKeys, out features, false);
 		featureList = string.Empty;
-		// Lists the prefixes output, not the features, each on its own line with a bullet.
-		foreach(string feature in featurePrefixes)
+		// Lists the features, each on its own line with a bullet.
+		foreach(string feature in features)
 		{
 			featureList += string.Format("•{0}\n", feature);
 		}

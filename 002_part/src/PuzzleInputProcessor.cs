@@ -69,13 +69,13 @@ public class PuzzleInputProcessor : MonoBehaviour
         break;
         //PUSH ON TOUCH MOVED
         case FirebrandTouchPhase.Moved:
-          Vector2 dragMagnitude = touch.position - touchStart;
-          if(dragMagnitude.magnitude > DesignConfigValues.fingerDragMagnitudeTillTileSlide)
+          Vector2 dragVector = touch.position - touchStart;
+          if(dragVector.magnitude > DesignConfigValues.fingerDragMagnitudeTillTileSlide)
           {
-            bool bMagnitudeBreaksDeadZone = controlledTile.ReceiveMoveInput(Globals.DirectionEnumFromVec2(dragMagnitude));
+            bool bMoveHappened = controlledTile.ReceiveMoveInput(Globals.DirectionEnumFromVec2(dragVector));
             
             // A slide that went through releases the tile, so one drag moves it at most one step.
-            if(bMagnitudeBreaksDeadZone)
+            if(bMoveHappened)
             {
               Puzzle.PlayField.UpdateSolutionTilePosition(controlledTile, FirebrandTouchPhase.Ended);
               controlledTile = null;

@@ -447,37 +447,36 @@ public class SpecialTileDeckManager
 	
 	private void RemoveFamilyFromProbabilityDeck(List<SpecialTileEnum> _tileList)
 	{
-		List<SpecialProbability> startingProbabilities = new List<SpecialProbability>();
-		float totalProbRemoved = 0f;
+		List<SpecialProbability> probabilitiesToRemove = new List<SpecialProbability>();
+		float totalProbRemaining = 0f;
 		
 		//Gather all the enums to remove into a separate list and get the total probability.
 		foreach(SpecialProbability specialTileArchetype in deckProbabilities)
 		{
 			if (_tileList.Contains(specialTileArchetype.Archetype))
 			{
-				startingProbabilities.Add(specialTileArchetype);
+				probabilitiesToRemove.Add(specialTileArchetype);
 			}
 			else
 			{
-				// This sums the chances of the entries that stay, despite the name.
-				totalProbRemoved += specialTileArchetype.ChanceToDraw;
+				totalProbRemaining += specialTileArchetype.ChanceToDraw;
 			}
 		}
 		
 		//Remove all the specified values.
-		foreach(SpecialProbability specialTileArchetype in startingProbabilities)
+		foreach(SpecialProbability specialTileArchetype in probabilitiesToRemove)
 		{
 			deckProbabilities.Remove(specialTileArchetype);
 		}
 		
 		//recalculate probabilities 
-		if (totalProbRemoved != 0f)
+		if (totalProbRemaining != 0f)
 		{
 			foreach(SpecialProbability specialTileArchetype in deckProbabilities)
 			{
 				// The remaining chances are divided by their own total so they sum to 1 again.
 				// Entries of 0.2 and 0.3 become 0.4 and 0.6.
-				specialTileArchetype.ChanceToDraw /= totalProbRemoved;
+				specialTileArchetype.ChanceToDraw /= totalProbRemaining;
 			}
 		}
 	}

@@ -265,14 +265,14 @@ public class StickerEditor : MonoBehaviour {
 	/// </summary>
 	public static void UpdateLayer(GameObject _sticker)
 	{
-		Vector3 returnValue = _sticker.transform.localPosition;
+		Vector3 newPosition = _sticker.transform.localPosition;
 		
-		if(returnValue.z < 0)
-			returnValue.z -= zOrderResolver;	
+		if(newPosition.z < 0)
+			newPosition.z -= zOrderResolver;	
 		else
-			returnValue.z = -numberOfLayers;
+			newPosition.z = -numberOfLayers;
 		
-		selectedStickers[0].transform.localPosition = returnValue;
+		selectedStickers[0].transform.localPosition = newPosition;
 		
 		_sticker.transform.localPosition = new Vector3(_sticker.transform.localPosition.x, _sticker.transform.localPosition.y, _sticker.transform.localPosition.z + zOrderResolver);
 	}

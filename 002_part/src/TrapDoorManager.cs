@@ -203,10 +203,9 @@ public class TrapDoorManager{
 		bool runOnce = true;
 		int trapDoorArrayIndex;
 		
-		bool openDoorindexIsNegatif = openDoorIndex == -1;
 		// Proceeds only at startup or when the most recently opened door has gone inactive; calls
 		// from other doors finishing earlier do nothing.
-		if(openDoorindexIsNegatif || ((PackedSprite)_trapDoorSprites[trapDoorOpenOrder[openDoorIndex]].GetComponent(typeof(PackedSprite))).CurAnimIndex == 4){
+		if(openDoorIndex == -1 || ((PackedSprite)_trapDoorSprites[trapDoorOpenOrder[openDoorIndex]].GetComponent(typeof(PackedSprite))).CurAnimIndex == 4){
 			
 			while(runOnce){
 				runOnce = false;
@@ -277,27 +276,27 @@ public class TrapDoorManager{
 					if(	G.position.y < _trapDoorSprites[_trapDoorIndex].transform.position.y + Puzzle.PuzzleGridTileSideLength*5.0/6){
 	
 						
-						Vector3 orgPos;
-						Vector3 oldPos = orgPos = G.position;
+						Vector3 pushedPos;
+						Vector3 oldPos = pushedPos = G.position;
 						// Doors on side 1 push clouds sideways in x; all other sides push them in
 						// y, away from the door's centre by one tile.
 						if(trapDoors[_trapDoorIndex].x != 1){
 							if(G.position.y > _trapDoorSprites[_trapDoorIndex].transform.position.y){
-								orgPos.y += Puzzle.PuzzleGridTileSideLength;
+								pushedPos.y += Puzzle.PuzzleGridTileSideLength;
 							}else{
-								orgPos.y += -Puzzle.PuzzleGridTileSideLength;
+								pushedPos.y += -Puzzle.PuzzleGridTileSideLength;
 							}
 						}else{
 							if(G.position.x > _trapDoorSprites[_trapDoorIndex].transform.position.x){
-								orgPos.x += Puzzle.PuzzleGridTileSideLength;
+								pushedPos.x += Puzzle.PuzzleGridTileSideLength;
 							}else{
-								orgPos.x += -Puzzle.PuzzleGridTileSideLength;
+								pushedPos.x += -Puzzle.PuzzleGridTileSideLength;
 							}
 								
 						}				
 						// Two tweens: out over 0.5 s, then back to the saved position starting
 						// after the first finishes.
-						iTween.MoveTo(G.gameObject, iTween.Hash("position", orgPos, "time", 0.5f));
+						iTween.MoveTo(G.gameObject, iTween.Hash("position", pushedPos, "time", 0.5f));
 						iTween.MoveTo(G.gameObject, iTween.Hash("position", oldPos, "time", 0.5f, "delay", 0.5f));
 						
 						

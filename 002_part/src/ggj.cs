@@ -114,11 +114,11 @@ public class CloudButtonPressedVisuals : MonoBehaviour
 	
 	private void UpdateButtonPressedVisualsOn()
 	{
-		iTween fuckUl = GetComponent<iTween>();
+		iTween runningTween = GetComponent<iTween>();
 		// Another iTween already running on this object takes precedence, so the press scale is
 		// skipped; only our own "button_scale" tween may be replaced.
-		if((fuckUl != null) && 
-		   (fuckUl._name != "button_scale"))
+		if((runningTween != null) && 
+		   (runningTween._name != "button_scale"))
 		   {
 		   	return;
 		   }
@@ -133,9 +133,9 @@ public class CloudButtonPressedVisuals : MonoBehaviour
 	
 	private void UpdateButtonPressedVisualsOff()
 	{
-		iTween fuckUl = GetComponent<iTween>();
-		if((fuckUl != null) && 
-		   (fuckUl._name != "button_scale"))
+		iTween runningTween = GetComponent<iTween>();
+		if((runningTween != null) && 
+		   (runningTween._name != "button_scale"))
 		   {
 		   	return;
 		   }	
@@ -178,10 +178,10 @@ public class CreditsReel : MonoBehaviour
 	
 	private void Start()
 	{
-		StartCoroutine(ExecuteCredts());
+		StartCoroutine(ExecuteCredits());
 	}
 	
-	private IEnumerator ExecuteCredts()
+	private IEnumerator ExecuteCredits()
 	{
 		float delay = 0.0f;
 		// Text starts below the bottom of the screen and travels up past the top; the target is
