@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// AudioManager contains all the high-level functionality regarding playing audio.
-/// Use the audio enums defined in 'AudioLibrary.cs' when calling the PlaySFX and PlayMusic methods.
+/// Use the audio enums defined in 'HelperEnums.cs' when calling the PlaySFX and PlayMusic methods.
 /// </summary>
 public static class AudioManager
 {
